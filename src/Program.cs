@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// The start: registers the scenes, prefabs and servers, loads the saved game, opens the Menu and hands the typed
+// commands to the player loop.
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Setup();
+        SceneManager.LoadScene("Menu");
+        Player.Frame();
+        Player.Run(Console.In);
+    }
+
+    public static void Setup()
+    {
+        SceneManager.Register("Menu", MenuScene.Build);
+        SceneManager.Register("LoadingSelectMap", LoadingScene.BuildSelectMap);
+        SceneManager.Register("SelectMap", SelectMapScene.Build);
+        SceneManager.Register("LoadingGamePlay", LoadingScene.BuildGamePlay);
+        MapPrefabs.Register();
+        GameServer.Register();
+        TimeServer.Register();
+        SaveGameController.LoadAllGame();
+    }
+}

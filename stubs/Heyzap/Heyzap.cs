@@ -1,0 +1,82 @@
+// Stand-in for the Heyzap ads SDK (namespace Heyzap): rewarded videos and interstitials.
+// There is no ad network here: ads are always available and play to the end at once. Show() tells the display
+// listener "show", then for a rewarded video "incentivized_result_complete", then "hide", and prints "[ad] ...".
+using System;
+
+namespace Heyzap
+{
+    public static class HZIncentivizedAd
+    {
+        public delegate void AdDisplayListener(string adState, string adTag);
+
+        static AdDisplayListener listener;
+
+        public static void SetDisplayListener(AdDisplayListener displayListener)
+        {
+            listener = displayListener;
+        }
+
+        public static bool IsAvailable()
+        {
+            return true;
+        }
+
+        public static void Fetch()
+        {
+            Console.WriteLine("[ad] rewarded video fetched");
+        }
+
+        public static void Show()
+        {
+            Tell("show");
+            Console.WriteLine("[ad] rewarded video played to the end");
+            Tell("incentivized_result_complete");
+            Tell("hide");
+        }
+
+        static void Tell(string state)
+        {
+            if (listener != null)
+            {
+                listener(state, "default");
+            }
+        }
+    }
+
+    public static class HZInterstitialAd
+    {
+        public delegate void AdDisplayListener(string adState, string adTag);
+
+        static AdDisplayListener listener;
+
+        public static void SetDisplayListener(AdDisplayListener displayListener)
+        {
+            listener = displayListener;
+        }
+
+        public static bool IsAvailable()
+        {
+            return true;
+        }
+
+        public static void Fetch()
+        {
+            Console.WriteLine("[ad] interstitial fetched");
+        }
+
+        public static void Show()
+        {
+            Tell("show");
+            Console.WriteLine("[ad] interstitial shown");
+            Tell("hide");
+        }
+
+        static void Tell(string state)
+        {
+            if (listener != null)
+            {
+                listener(state, "default");
+            }
+        }
+    }
+}
