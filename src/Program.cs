@@ -11,6 +11,7 @@ public static class Program
         Setup();
         SceneManager.LoadScene("Menu");
         Player.Frame();
+        Player.Frame();
         Player.Run(Console.In);
     }
 
@@ -21,6 +22,13 @@ public static class Program
         SceneManager.Register("SelectMap", SelectMapScene.Build);
         SceneManager.Register("LoadingGamePlay", LoadingScene.BuildGamePlay);
         MapPrefabs.Register();
+        HeroesPrefabs.Register();
+        EquipmentPrefabs.Register();
+        UpgradePrefabs.Register();
+        RewardPrefabs.Register();
+        ShopPrefabs.Register();
+        BattlePrefabs.Register();
+        HeroesBattlePrefabs.Register();
         GameServer.Register();
         TimeServer.Register();
         SaveGameController.LoadAllGame();

@@ -21,9 +21,9 @@ public static class MapPrefabs
     {
         GameObject go = Build.Obj("Tutorial", null);
         TutorialController tutorial = go.AddComponent<TutorialController>();
-        go.AddComponent<tk2dSprite>().spriteName = "hand";
-        Build.AddButton(go, go, "OnclickHandtutorial");
-        tutorial._box = go.GetComponent<BoxCollider>();
+        GameObject hand = Build.Sprite("Hand", go.transform, "hand").gameObject;
+        Build.AddButton(hand, go, "OnclickHandtutorial");
+        tutorial._box = hand.GetComponent<BoxCollider>();
         tutorial.Arrow = Build.Sprite("Arrow", go.transform, "arrow").gameObject;
         return go;
     }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// The prefabs of the reward screens: chests, get item, missions, sign-in, Dragon Island.
+public static class RewardPrefabs
+{
+    public static void Register()
+    {
+    }
+}
