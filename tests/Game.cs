@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,8 +19,7 @@ public static class Game
         Player.Reset();
         Environment.SetEnvironmentVariable("DH_DATA_DIR", Path.Combine(Path.GetTempPath(), "dh-tests", Guid.NewGuid().ToString("N")));
         PlayerPrefs.Reload();
-        foreach (Type t in new Type[] { typeof(GameManager), typeof(DataController), typeof(AudioController) })
-            if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+        ResetStatics();
         UnityEngine.Random.InitState(seed);
         Out = new StringWriter();
         Player.output = Out;
@@ -29,9 +31,36 @@ public static class Game
     {
         Player.Reset();
         PlayerPrefs.Reload();
-        foreach (Type t in new Type[] { typeof(GameManager), typeof(DataController) })
-            if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+        ResetStatics();
         Program.Setup();
+    }
+
+    // The game keeps its state in static fields: they go back to what a new program starts with.
+    static Dictionary<FieldInfo, object> initial;
+
+    static void ResetStatics()
+    {
+        if (initial == null)
+        {
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (Type t in new Type[] { typeof(GameManager), typeof(DataController) })
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly) initial[f] = Copy(f.GetValue(null));
+        }
+        foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object value)
+    {
+        Array array = value as Array;
+        if (array != null)
+        {
+            Array copy = (Array)array.Clone();
+            for (int i = 0; i < array.Length; i++) copy.SetValue(Copy(array.GetValue(i)), i);
+            return copy;
+        }
+        if (value is IList && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 
     public static void Open(string scene)

@@ -19,11 +19,11 @@ public static class Store
             {
                 owned.Add(productId);
             }
-            Console.WriteLine("[store] " + productId + ": paid");
+            UnityEngine.Player.output.WriteLine("[store] " + productId + ": paid");
         }
         else
         {
-            Console.WriteLine("[store] " + productId + ": not paid (no store on this device)");
+            UnityEngine.Player.output.WriteLine("[store] " + productId + ": not paid (no store on this device)");
         }
         done(paid);
     }

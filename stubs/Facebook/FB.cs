@@ -66,13 +66,13 @@ namespace Facebook.Unity
             {
                 AccessToken.CurrentAccessToken = null;
                 result = new LoginResult(null, "Login refused");
-                Console.WriteLine("[facebook] login refused");
+                UnityEngine.Player.output.WriteLine("[facebook] login refused");
             }
             else
             {
                 AccessToken.CurrentAccessToken = new AccessToken(LocalUserId(), permissions);
                 result = new LoginResult(AccessToken.CurrentAccessToken, null);
-                Console.WriteLine("[facebook] logged in as " + AccessToken.CurrentAccessToken.UserId);
+                UnityEngine.Player.output.WriteLine("[facebook] logged in as " + AccessToken.CurrentAccessToken.UserId);
             }
             if (callback != null)
             {

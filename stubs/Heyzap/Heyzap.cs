@@ -23,13 +23,13 @@ namespace Heyzap
 
         public static void Fetch()
         {
-            Console.WriteLine("[ad] rewarded video fetched");
+            UnityEngine.Player.output.WriteLine("[ad] rewarded video fetched");
         }
 
         public static void Show()
         {
             Tell("show");
-            Console.WriteLine("[ad] rewarded video played to the end");
+            UnityEngine.Player.output.WriteLine("[ad] rewarded video played to the end");
             Tell("incentivized_result_complete");
             Tell("hide");
         }
@@ -61,13 +61,13 @@ namespace Heyzap
 
         public static void Fetch()
         {
-            Console.WriteLine("[ad] interstitial fetched");
+            UnityEngine.Player.output.WriteLine("[ad] interstitial fetched");
         }
 
         public static void Show()
         {
             Tell("show");
-            Console.WriteLine("[ad] interstitial shown");
+            UnityEngine.Player.output.WriteLine("[ad] interstitial shown");
             Tell("hide");
         }
 

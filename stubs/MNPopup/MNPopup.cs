@@ -30,6 +30,6 @@ public class MNPopup
 
     public void Show()
     {
-        Console.WriteLine("[popup] " + title + ": " + message + " [" + string.Join(", ", actionNames) + "]");
+        UnityEngine.Player.output.WriteLine("[popup] " + title + ": " + message + " [" + string.Join(", ", actionNames) + "]");
     }
 }

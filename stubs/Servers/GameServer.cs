@@ -43,7 +43,7 @@ public static class GameServer
             Dictionary<string, string> users = Load();
             users[userID] = dataJson;
             Save(users);
-            Console.WriteLine("[gameserver] stored the data of " + userID);
+            UnityEngine.Player.output.WriteLine("[gameserver] stored the data of " + userID);
             return "1";
         }
 

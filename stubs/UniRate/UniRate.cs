@@ -22,12 +22,12 @@ public class UniRate
 
     public void PromptIfNetworkAvailable()
     {
-        Console.WriteLine("[rate] Rate Defender Heroes: if you enjoy playing it, would you mind taking a moment to rate it? [Rate it now, Remind me later, No, thanks]");
+        UnityEngine.Player.output.WriteLine("[rate] Rate Defender Heroes: if you enjoy playing it, would you mind taking a moment to rate it? [Rate it now, Remind me later, No, thanks]");
     }
 
     public void RateIfNetworkAvailable()
     {
-        Console.WriteLine("[rate] the store's rating page opens");
+        UnityEngine.Player.output.WriteLine("[rate] the store's rating page opens");
         if (OnUserAttemptToRate != null)
         {
             OnUserAttemptToRate();

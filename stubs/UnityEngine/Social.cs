@@ -29,7 +29,7 @@ namespace UnityEngine.SocialPlatforms
             {
                 signedIn = false;
                 userId = string.Empty;
-                Console.WriteLine("[google] sign-in refused");
+                Player.output.WriteLine("[google] sign-in refused");
             }
             else
             {
@@ -39,7 +39,7 @@ namespace UnityEngine.SocialPlatforms
                     userId = "local-user";
                 }
                 signedIn = true;
-                Console.WriteLine("[google] signed in as " + userId);
+                Player.output.WriteLine("[google] signed in as " + userId);
             }
             if (callback != null)
             {

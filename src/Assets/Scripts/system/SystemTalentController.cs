@@ -159,6 +159,7 @@ public class SystemTalentController : MonoBehaviour
         indexTree = 0;
         SetAfterClick();
         SetIcon();
+        SetTextStars();
     }
 
     void ShowNotifice(int _type){
