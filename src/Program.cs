@@ -21,6 +21,7 @@ public static class Program
         SceneManager.Register("LoadingSelectMap", LoadingScene.BuildSelectMap);
         SceneManager.Register("SelectMap", SelectMapScene.Build);
         SceneManager.Register("LoadingGamePlay", LoadingScene.BuildGamePlay);
+        SceneManager.Register("GamePlay", GamePlayScene.Build);
         MapPrefabs.Register();
         HeroesPrefabs.Register();
         EquipmentPrefabs.Register();

@@ -39,7 +39,7 @@ public static class HeroesPrefabs
             info.battle = Build.Sprite("InTeam", hero.transform, "iconBattle", 0.6f, 0.8f).gameObject;
             info.battle.SetActive(false);
         }
-        system.btnclose = Build.Button("Close", board, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
+        system.btnclose = Build.Button("CloseHeroes", board, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
         return go;
     }
 

@@ -148,9 +148,11 @@ public static class RewardPrefabs
         SignInController c = root.AddComponent<SignInController>();
         c.posBonus = new Transform[14];
         c.imgReceived = new GameObject[14];
+        string[] gifts = { "coin5000", "coin20000", "CrystalMaidenHead", "diamond200", "diamond300", "coin50000", "YurneroHead",
+            "coin100000", "diamond500", "coin300000", "DemonHunterHead", "coin500000", "diamond1000", "MissFortuneHead" };
         for (int i = 0; i < 14; i++)
         {
-            c.posBonus[i] = Build.Sprite("Day" + (i + 1), root.transform, "day" + (i + 1), -3f + (i % 7), i < 7 ? 1f : -1f).transform;
+            c.posBonus[i] = Build.Sprite("Day" + (i + 1), root.transform, gifts[i], -3f + (i % 7), i < 7 ? 1f : -1f).transform;
             c.imgReceived[i] = Build.Sprite("Received", c.posBonus[i], "received").gameObject;
             c.imgReceived[i].SetActive(false);
         }

@@ -97,10 +97,10 @@ public static class UpgradePrefabs
         return board;
     }
 
-    // A burst that plays once and goes.
+    // A burst that plays once (1 s) and goes.
     static GameObject Effect(string name)
     {
-        GameObject go = Build.Obj(name, null);
+        GameObject go = Build.Sprite(name, null, name).gameObject;
         SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
         skeleton.AnimationName = "animation";
         go.AddComponent<CompleteSkeletonAnim>().skeleton = skeleton;
