@@ -73,6 +73,7 @@ public class BattleTests
         TownGrade castle = ReadDataController.ds.GetTownGradeAtLevel(1);
         Assert.Equal((int)(castle.maxhp + GameManager.HPCastle), Game.Find<CastleController>().healthMaxHouse);
         Assert.Equal((int)(castle.attack + GameManager.AtkCastle), Game.Find<CrossbowController>().damageCrossbow);
+        Game.NoErrors();
     }
 
     [Fact]
@@ -197,6 +198,7 @@ public class BattleTests
         Game.Wait(1f);
         Assert.Equal(-0.5f, Camera.main.transform.position.x, 1);
 
+        Game.Click("Auto");
         Game.Click("Pause");
         Game.Click("Replay");
         Game.Wait(0.3f);
@@ -223,22 +225,32 @@ public class BattleTests
     }
 
     [Fact]
-    public void ADragonStageIsLostWithoutReplay()
+    public void ADragonStageIsPlayedToItsLoseWithoutReplay()
     {
         Map(30);
         GameManager.isDragon = true;
         GameManager.stage = 0;
         Game.Open("LoadingGamePlay");
         Game.Wait(3f);
-        Assert.Equal(ReadDataController.ds.GetWave3(2)[0].actortype, "jumosen2");
-        Game.Find<CastleController>().get_hit(100000);
-        Game.Wait(3.5f);
+        Game.Click("Speed");
+        Game.Click("Auto");
+        Player.Command(new string[] { "touch", "440", "470" });
+        Player.Command(new string[] { "release" });
+        bool shot = false;
+        for (int i = 0; i < 25 * 60; i++)
+        {
+            Player.Frame();
+            shot = shot || GameObject.Find("EnemyShot(Clone)") != null;
+        }
+        Assert.True(shot);
         string screen = Game.Screen();
         Assert.Contains("SystemLose", screen);
         Assert.DoesNotContain("Replay", screen);
+        UIGamePlayController.isAuto = true;
         Game.Click("Home");
         Game.Wait(3f);
         Assert.False(GameManager.isDragon);
+        Assert.Equal(0, GameManager.key_stageDragon);
         Game.NoErrors();
     }
 
@@ -255,6 +267,7 @@ public class BattleTests
             Game.Wait(1.4f);
             Assert.Equal(i + 1, Count("Arrow(Clone)"));
         }
+        UIGamePlayController.isAuto = true;
     }
 
     static int Count(string name)

@@ -113,7 +113,7 @@ public class EquipmentTests
         ItemController mask = Wear(3, 1, 0);
         for (int i = 0; i < 6; i++) Give(i % 2);
         OpenUpgrade(1, 6);   // the sixth pick is refused: 5 at most
-        Assert.Equal(6, DataController.ItemBags.Count - 1);
+        Assert.Equal(5, GameManager.idItemUpgrade.Count);
         Assert.Contains("SystemUpgradeItem(Clone)/Dedication/Item(Clone)/Icon: [anmie]", Game.Screen());
 
         Game.Click("UpgradeCoin");
@@ -189,7 +189,7 @@ public class EquipmentTests
         OpenMap();
         Game.Click("Heroes");
         Game.Click("Hero0");
-        System.IO.File.WriteAllText("/tmp/eq.txt", Game.Screen()); Assert.Contains("Board/Attack: \"33\"", Game.Screen());
+        Assert.Contains("Board/Attack: \"33\"", Game.Screen());
         Game.Click("CloseInfo");
         Game.Click("CloseHeroes");
         Game.Wait(1f);
@@ -200,12 +200,12 @@ public class EquipmentTests
         Game.Click("Slot0");
         Game.Click("Item");
         Game.Click("Equip");
-        Game.Click("CloseInfo");
-        Game.Click("Close");
+        Game.Click("CloseItems");
+        Game.Click("CloseEquipment");
         Game.Wait(1f);
         Game.Click("Heroes");
         Game.Click("Hero0");
-        System.IO.File.WriteAllText("/tmp/eq2.txt", Game.Screen()); Assert.Contains("Board/Attack: \"42.9\"", Game.Screen());   // 33 + 9.9
+        Assert.Contains("Board/Attack: \"42.9\"", Game.Screen());   // 33 + 9.9
         Game.NoErrors();
     }
 }

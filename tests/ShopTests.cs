@@ -7,10 +7,13 @@ public class ShopTests : IDisposable
     // The store approves only inside a test, and forgets what it sold after it.
     public void Dispose() { Store.approveForTests = false; Store.Clear(); }
 
-    static void Map()
+    // A player past the tutorial whose day is counted (no sign-in pops up), on the map.
+    static void Map(int seed = 1)
     {
-        Game.NewPlayer();
+        Game.NewPlayer(seed);
         GameManager.Tutorial = 10;
+        GameManager._saveDay = DateTime.Now.DayOfYear;
+        GameManager.levelHero[4] = 1;
         Game.Open("SelectMap");
         Game.Wait(0.6f);
     }
@@ -33,7 +36,6 @@ public class ShopTests : IDisposable
         Game.Wait(0.6f);
         Buy("AddDiamond", "Buy1", "Buy2", "Buy3");
         Assert.Contains("Board/Buy3: [328diamonden]", Game.Screen());
-        Assert.Fail(Game.Out.ToString());
         Assert.Equal(1000 + 1500 + 9000 + 20000, GameManager.totalCoin);
         Assert.Equal(100 + 250 + 1500 + 3500, GameManager.totalDiamond);
         Assert.Contains("Coin: \"31500\"", Game.Screen());
@@ -127,13 +129,11 @@ public class ShopTests : IDisposable
     [Fact]
     public void VideoGiftGivesTheRolledSoulStonesOrDiamonds()
     {
-        int[] seeds = { 1, 3 };
+        int[] seeds = { 1, 2 };
+        bool[] seen = new bool[2];
         foreach (int seed in seeds)
         {
-            Game.NewPlayer(seed);
-            GameManager.Tutorial = 10;
-            GameManager.levelHero[4] = 1;
-            Game.Open("SelectMap");
+            Map(seed);
             Assert.Contains("GiftVideo", Game.Screen());
             Buy("GiftVideo");
             string screen = Game.Screen();
@@ -146,8 +146,10 @@ public class ShopTests : IDisposable
             Assert.Null(Game.Find<SystemGiftController>());
             if (GameManager.BonusGift == 0) Assert.Equal(10, GameManager.soulStone[soul]);
             else Assert.Equal(150, GameManager.totalDiamond);
+            seen[GameManager.BonusGift] = true;
             Game.NoErrors();
         }
+        Assert.Equal(new bool[] { true, true }, seen);
     }
 
     [Fact]

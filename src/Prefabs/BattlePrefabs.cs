@@ -6,7 +6,7 @@ using Spine.Unity.Modules;
 public static class BattlePrefabs
 {
     // The kinds whose attack is a shot (EnemyController.ActiveSkill): their prefab carries bulletEnemy.
-    public static readonly EnemyType[] ranged = { EnemyType.Phuthuy, EnemyType.Madao, EnemyType.Caefo, EnemyType.OpenShell,
+    static readonly EnemyType[] ranged = { EnemyType.Phuthuy, EnemyType.Madao, EnemyType.Caefo, EnemyType.OpenShell,
         EnemyType.FireShell, EnemyType.Lieutruong, EnemyType.Phap, EnemyType.Shanding, EnemyType.Jiaoying, EnemyType.Napbom,
         EnemyType.GoblinBomber, EnemyType.GoblinBomberElite };
 

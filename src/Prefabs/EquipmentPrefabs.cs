@@ -18,7 +18,7 @@ public static class EquipmentPrefabs
         GameObject go = Build.Obj("SystemItem", null);
         SystemItemController system = go.AddComponent<SystemItemController>();
         system.board = Build.Obj("Board", go.transform);
-        system.btnclose = Build.Button("Close", system.board.transform, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
+        system.btnclose = Build.Button("CloseEquipment", system.board.transform, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
         GameObject shown = Item("SelectMap/ItemShown", null, 0);
         system.HeroesItemCon = new HeroesItemController[11];
         for (int i = 0; i < 11; i++)
@@ -46,7 +46,7 @@ public static class EquipmentPrefabs
         InfoEquipItemController info = go.AddComponent<InfoEquipItemController>();
         info.board = Build.Obj("Board", go.transform);
         Transform board = info.board.transform;
-        info.btnclose = Build.Button("CloseInfo", board, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
+        info.btnclose = Build.Button("CloseItems", board, go, "OnclickClose", -1, 6f, 3f).GetComponent<BoxCollider>();
         info.textMeshLevel = Build.Text("Level", board, "", -4f, 2.5f);
         info.textMeshName = Build.Text("Name", board, "", -4f, 3f);
         info.stars = Stars(Build.Obj("Stars", board, -4f, 2f).transform);
