@@ -132,21 +132,25 @@ public class HeroesBattleTests
     }
 
     [Fact]
-    public void EachOfTheElevenSkillsStrikesEvenWhereAttacksDoNotReach()
+    public void EachOfTheElevenSkillsDoesItsOwnThingEvenWhereAttacksDoNotReach()
     {
+        string[] seen = { "AlleriaSkill", "ZeusSkill", "RexxarSkill", "MiranaNightshadeSkill", "YurneroSkill", "PandaSkill",
+            "MissFortuneBullet", "CrystalMaidenSkill", "HPText", "DemonHunterSkill", "TraxexSkill" };
         for (int id = 0; id < 11; id++)
         {
             Team(new int[] { id, -1, -1, -1 }, 1, -1);
             Spine.EnemyController goblin = Fight(0);
             Game.Click("Skill0");
-            Game.Wait(1.5f);
+            Game.Wait(0.75f);
             Assert.Equal(1, GameManager.progressMission[3]);
+            Assert.Contains(seen[id] + "(Clone)", Game.Screen());
+            Game.Wait(0.75f);
             if (id == 8)
             {
                 int heal = (int)(Game.Find<CastleController>().healthMaxHouse * ReadDataController.ds.GetSkillBasicAtLevel(1).addHp);
                 Assert.Contains("HPText(Clone): \"+" + heal + "\"", Game.Screen());
             }
-            else Assert.True(goblin.curHpEnemy < 1000000, GameManager.nameHr[id]);
+            Assert.Equal(id != 8, goblin.curHpEnemy < 1000000);
             Game.NoErrors();
         }
     }
@@ -167,7 +171,7 @@ public class HeroesBattleTests
         Game.Click("Skill2");
         Game.Wait(1.2f);
         Assert.Equal(0, goblin.speed);
-        Game.Wait(1.5f);
+        Game.Wait(2f);
         Assert.Equal(0.45f * 0.5f, goblin.speed, 3);
         Assert.DoesNotContain("EffSock", Game.Screen());
         Game.Wait(1.5f);
@@ -210,11 +214,14 @@ public class HeroesBattleTests
         Assert.Equal(goblin.curHpEnemy, asSheep.curHpEnemy);
         Assert.False(goblin.GetComponent<BoxCollider2D>().enabled);
         Assert.Contains(sheep, GameManager.AllEnemy);
-        Game.Wait(2.8f);
-        float hp = asSheep.curHpEnemy;
-        Assert.True(hp < goblin.curHpEnemy);
-        Game.Wait(0.3f);
-        Assert.True(sheep == null);
+        float hp = 0, time = Time.time;
+        while (sheep != null)
+        {
+            hp = asSheep.curHpEnemy;
+            Game.Wait(1 / 60f);
+        }
+        Assert.Equal(3f, Time.time - time, 1);
+        Assert.True(hp < 1000000);
         Assert.Equal(hp, goblin.curHpEnemy);
         Assert.True(goblin.GetComponent<BoxCollider2D>().enabled);
         Game.NoErrors();
