@@ -143,13 +143,9 @@ public class HeroesBattleTests
             Game.Click("Skill0");
             Game.Wait(0.75f);
             Assert.Equal(1, GameManager.progressMission[3]);
-            Assert.Contains(seen[id] + "(Clone)", Game.Screen());
+            int heal = (int)(Game.Find<CastleController>().healthMaxHouse * ReadDataController.ds.GetSkillBasicAtLevel(1).addHp);
+            Assert.Contains(seen[id] + "(Clone)" + (id == 8 ? ": \"+" + heal : ""), Game.Screen());
             Game.Wait(0.75f);
-            if (id == 8)
-            {
-                int heal = (int)(Game.Find<CastleController>().healthMaxHouse * ReadDataController.ds.GetSkillBasicAtLevel(1).addHp);
-                Assert.Contains("HPText(Clone): \"+" + heal + "\"", Game.Screen());
-            }
             Assert.Equal(id != 8, goblin.curHpEnemy < 1000000);
             Game.NoErrors();
         }

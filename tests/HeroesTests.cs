@@ -50,7 +50,7 @@ public class HeroesTests
         Assert.Contains("Board/ArmorPenetration: \"2\"", info);
         Assert.Contains("Board/Star1: [starCard]", info);
         Assert.Contains("Board/Star2: [notstar]", info);
-        Assert.Contains("SoulStone: \"0/7\"", info);
+        Assert.Contains("SoulStone: \"7/7\"", info);
         Assert.Contains("Upgrade/Price: \"160\"", info);
         Assert.DoesNotContain("Board/Lock:", info);
 

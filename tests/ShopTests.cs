@@ -139,12 +139,13 @@ public class ShopTests : IDisposable
             string screen = Game.Screen();
             Assert.DoesNotContain("GiftVideo", screen);
             int soul = SystemGiftController.typeSoul;
+            int stones = GameManager.soulStone[soul];
             if (GameManager.BonusGift == 0) Assert.Contains("BonusSoul: [" + GameManager.nameIconHr[soul] + "]", screen);
             else Assert.Contains("BonusDiamond: [diamondGift]", screen);
             Game.Click("Watch");
             Game.Wait(0.1f);
             Assert.Null(Game.Find<SystemGiftController>());
-            if (GameManager.BonusGift == 0) Assert.Equal(10, GameManager.soulStone[soul]);
+            if (GameManager.BonusGift == 0) Assert.Equal(stones + 10, GameManager.soulStone[soul]);
             else Assert.Equal(150, GameManager.totalDiamond);
             seen[GameManager.BonusGift] = true;
             Game.NoErrors();

@@ -24,7 +24,7 @@ public static class HeroesBattlePrefabs
         Resources.Register("ItemOnHead", () => Build.Sprite("ItemOnHead", null, "").gameObject);
     }
 
-    // A hero on the castle: skeleton (stand, attack, attack2, skill), the point it looks for enemies from, its shots.
+    // A hero on the castle: skeleton, the point it looks for enemies from, its shots (Crystal Maiden's give MP: type 1).
     static GameObject Hero(int id)
     {
         string name = GameManager.nameHr[id].Replace(" ", "");
@@ -42,6 +42,7 @@ public static class HeroesBattlePrefabs
         return go;
     }
 
+    // The attack2 bullet or skill (bullet or effect) that a "B<n>"/"E<n>" names.
     static GameObject Shot(string name, string kind)
     {
         if (kind == "") return null;
