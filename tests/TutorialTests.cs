@@ -5,7 +5,7 @@ using Xunit;
 public class TutorialTests
 {
     // Touches the tutorial's hand, then lets the screens that it opens settle.
-    static void Hand(float wait = 1f)
+    static void Hand(float wait = 1.2f)
     {
         Game.Click("Hand");
         Game.Wait(wait);
@@ -63,5 +63,25 @@ public class TutorialTests
         Assert.Equal(10, GameManager.Tutorial);
         Assert.DoesNotContain("Hand", Game.Screen());
         Game.NoErrors();
+    }
+}
+
+public class TutorialStepTests
+{
+    [Fact]
+    public void AHandTouchedTwiceQuicklyTakesOneStep()
+    {
+        Game.NewPlayer();
+        GameManager._saveDay = System.DateTime.Now.DayOfYear;
+        Game.Open("Menu");
+        Game.Click("Guest");
+        Game.Wait(1);
+        Game.Click("Hand");
+        Game.Wait(1.2f);
+        Game.Click("Hand");
+        Assert.False(Player.Click("Hand", 1));
+        Assert.Contains("(Hand does not respond)", Game.Out.ToString());
+        Assert.Equal(2, GameManager.TutorialNoSave);
+        Assert.Equal("SelectMap", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 }

@@ -12,6 +12,7 @@ public class TutorialController : MonoBehaviour {
     private Tween _tween;
 
     void OnclickHandtutorial() {
+        StartCoroutine(CloseBox());
         if (GameManager.Tutorial == 0 && GameManager.TutorialNoSave == 0) {
             GameManager.TutorialNoSave += 1;
             _target.GetComponent<SelectMapController>().OnclickStage(0);
