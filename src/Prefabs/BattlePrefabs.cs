@@ -88,7 +88,7 @@ public static class BattlePrefabs
     }
 
     // A bullet: BulletController of a type (0 the crossbow's arrow, 40 an enemy's shot), flown by forces, a trigger box.
-    static GameObject Bullet(string name, int type)
+    public static GameObject Bullet(string name, int type)
     {
         GameObject go = Build.Sprite(name, null, name).gameObject;
         go.layer = LayerMask.NameToLayer("Bullet");

@@ -33,12 +33,12 @@ public static class HeroesBattlePrefabs
         hero.typeHeroes = id;
         hero.skeletonHeroes = Skeleton(go, 1f);
         hero.pointAttack = Build.Obj("PointAttack", go.transform, 0.6f, 0.4f).transform;
-        hero.bulletPrefab = Build.Prefab("HeroesGamePlay/" + name + "Bullet", () => Bullet(name + "Bullet", id == 7 ? 1 : 0));
+        hero.bulletPrefab = Build.Prefab("HeroesGamePlay/" + name + "Bullet", () => BattlePrefabs.Bullet(name + "Bullet", id == 7 ? 1 : 0));
         hero.bullet2Prefab = Shot(name + "Attack2", attack2[id]);
         hero.skillPrefab = Shot(name + "Skill", skill[id]);
-        hero.bulletReduceArmor = Build.Prefab("HeroesGamePlay/BulletReduceArmor", () => Bullet("BulletReduceArmor", 0));
-        hero.bulletFreeze = Build.Prefab("HeroesGamePlay/BulletFreeze", () => Bullet("BulletFreeze", 14));
-        hero.bulletCheat = Build.Prefab("HeroesGamePlay/BulletCheat", () => Bullet("BulletCheat", 15));
+        hero.bulletReduceArmor = Build.Prefab("HeroesGamePlay/BulletReduceArmor", () => BattlePrefabs.Bullet("BulletReduceArmor", 0));
+        hero.bulletFreeze = Build.Prefab("HeroesGamePlay/BulletFreeze", () => BattlePrefabs.Bullet("BulletFreeze", 14));
+        hero.bulletCheat = Build.Prefab("HeroesGamePlay/BulletCheat", () => BattlePrefabs.Bullet("BulletCheat", 15));
         return go;
     }
 
@@ -47,21 +47,8 @@ public static class HeroesBattlePrefabs
     {
         if (kind == "") return null;
         int type = int.Parse(kind.Substring(1));
-        if (kind[0] == 'B') return Build.Prefab("HeroesGamePlay/" + name, () => Bullet(name, type));
+        if (kind[0] == 'B') return Build.Prefab("HeroesGamePlay/" + name, () => BattlePrefabs.Bullet(name, type));
         return Build.Prefab("HeroesGamePlay/" + name, () => Effect(name, type));
-    }
-
-    // A hero's shot: BulletController of a type, flown by forces, a trigger box on layer Bullet.
-    static GameObject Bullet(string name, int type)
-    {
-        GameObject go = Build.Sprite(name, null, name).gameObject;
-        go.layer = LayerMask.NameToLayer("Bullet");
-        go.AddComponent<BulletController>().type = type;
-        go.AddComponent<Rigidbody2D>().gravityScale = 0;
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(0.3f, 0.3f);
-        box.isTrigger = true;
-        return go;
     }
 
     // A skill effect: CompleteSkeletonAnim of a type; its animation strikes halfway and ends it.

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 // What the Unity editor did by hand for the scenes and prefabs: objects, sprites, texts and buttons.
@@ -77,6 +78,15 @@ public static class Build
     {
         Resources.Register(path, builder);
         return (GameObject)Resources.Load(path);
+    }
+
+    // The AudioController with one clip per sound (named after its field, less "clip") and its source.
+    public static void Sounds()
+    {
+        AudioController audio = Add<AudioController>("AudioController", null);
+        audio.audioSource = audio.gameObject.AddComponent<AudioSource>();
+        foreach (FieldInfo f in typeof(AudioController).GetFields())
+            if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, Clip(f.Name.Substring(4)));
     }
 
     public static Camera MainCamera(Transform parent = null)

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 // The GamePlay scene: the castle on the left, the lanes where enemies walk from the right, the HUD on the camera.
@@ -8,7 +7,7 @@ public static class GamePlayScene
     {
         Camera camera = global::Build.MainCamera();
         camera.gameObject.AddComponent<CameraGamePlay>();
-        Sounds();
+        global::Build.Sounds();
         Transform ui = global::Build.Obj("HUD", camera.transform, 0, 0).transform;
         ui.localPosition = new Vector3(0, 0, 10);
 
@@ -70,14 +69,5 @@ public static class GamePlayScene
             game.heroCards[i] = card;
         }
         game.pointSkillWin = game.heroCards[0].transform;
-    }
-
-    // The AudioController with one clip per sound (named after its field, less "clip") and its source.
-    public static void Sounds()
-    {
-        AudioController audio = global::Build.Add<AudioController>("AudioController", null);
-        audio.audioSource = audio.gameObject.AddComponent<AudioSource>();
-        foreach (FieldInfo f in typeof(AudioController).GetFields())
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, global::Build.Clip(f.Name.Substring(4)));
     }
 }

@@ -10,7 +10,7 @@ public static class LoadingScene
     static void Make(int type)
     {
         global::Build.MainCamera();
-        global::Build.Add<AudioController>("AudioController", null);
+        global::Build.Sounds();
         LoadingController loading = global::Build.Add<LoadingController>("Loading", null);
         global::Build.Text("Text", loading.transform, "Loading...", 0, 0.5f);
         loading.clipBar = global::Build.Clipped("Bar", loading.transform, "loadingBar", 0, -0.5f);

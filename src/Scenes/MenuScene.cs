@@ -6,7 +6,7 @@ public static class MenuScene
     public static void Build()
     {
         global::Build.MainCamera();
-        global::Build.Add<AudioController>("AudioController", null);
+        global::Build.Sounds();
 
         GameObject root = global::Build.Obj("Menu", null);
         MenuController menu = root.AddComponent<MenuController>();

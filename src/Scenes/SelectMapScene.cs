@@ -8,7 +8,7 @@ public static class SelectMapScene
         Camera camera = global::Build.MainCamera();
         camera.gameObject.AddComponent<CameraSelectMapController>();
         CameraSelectMapController cameraMap = camera.GetComponent<CameraSelectMapController>();
-        GamePlayScene.Sounds();
+        global::Build.Sounds();
         Transform ui = camera.transform;
 
         GameObject root = global::Build.Obj("SelectMap", null);
