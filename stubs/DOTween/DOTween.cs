@@ -53,7 +53,12 @@ namespace DG.Tweening
                     tween.active = false;
                     continue;
                 }
-                tween.Step(dt);
+                try { tween.Step(dt); }
+                catch (System.Exception e)
+                {
+                    tween.active = false;
+                    Player.Report(e);
+                }
             }
             tweens.RemoveAll(t => !t.active);
         }
