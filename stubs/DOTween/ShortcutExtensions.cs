@@ -80,7 +80,7 @@ namespace DG.Tweening
                 Vector3 p = Tween.Lerp(from, endValue, k);
                 if (numJumps > 0 && k > 0f && k < 1f)
                 {
-                    float f = k * numJumps - Mathf.Floor(k * numJumps);
+                    float f = k * numJumps - (float)System.Math.Floor(k * numJumps);
                     p.y += jumpPower * 4f * f * (1f - f);
                 }
                 target.position = p;

@@ -44,15 +44,10 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2 Size { get { return size; } }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        internal override Vector2 Size { get { return new Vector2(radius * 2, radius * 2); } }
-    }
 
     public struct RaycastHit2D
     {
@@ -285,12 +280,6 @@ namespace UnityEngine
             return new Vector3(c.x + (p.x / screenWidth - 0.5f) * w, c.y + (p.y / screenHeight - 0.5f) * h, c.z + p.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            float h = orthographicSize * 2, w = h * screenWidth / screenHeight;
-            Vector3 c = transform.position;
-            return new Vector3(((p.x - c.x) / w + 0.5f) * screenWidth, ((p.y - c.y) / h + 0.5f) * screenHeight, p.z - c.z);
-        }
 
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -304,7 +293,6 @@ namespace UnityEngine
     {
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -326,8 +314,6 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButton(int button) { return down && phase != TouchPhase.Ended; }
-        public static bool GetMouseButtonDown(int button) { return down && phase == TouchPhase.Began; }
-        public static bool GetMouseButtonUp(int button) { return down && phase == TouchPhase.Ended; }
 
         internal static void Touch(Vector3 p)
         {

@@ -21,7 +21,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Player.output.WriteLine("[log] " + message); }
         public static void LogWarning(object message) { Player.output.WriteLine("[warning] " + message); }
-        public static void LogError(object message) { Player.output.WriteLine("[error] " + message); }
     }
 
     public enum SystemLanguage { English, Vietnamese }
@@ -31,7 +30,6 @@ namespace UnityEngine
         public static string version = "1.0";
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static void OpenURL(string url) { Player.output.WriteLine("[url] " + url); }
-        public static void Quit() { Player.output.WriteLine("[quit]"); }
     }
 
     public static class PlayerPrefs
@@ -76,10 +74,8 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static int GetInt(string key, int defaultValue = 0)
@@ -88,11 +84,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetInt32() : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            JsonElement e;
-            return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
-        }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -158,7 +149,6 @@ namespace UnityEngine
     {
         public Dictionary<string, string> fields = new Dictionary<string, string>();
         public void AddField(string fieldName, string value) { fields[fieldName] = value; }
-        public void AddField(string fieldName, int value) { fields[fieldName] = value.ToString(); }
     }
 
     public class WWW : YieldInstruction
@@ -203,16 +193,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop, playOnAwake;
-        public float volume = 1f;
+        public bool mute, loop;
         public bool isPlaying;
         public static readonly List<string> played = new List<string>();
 
         public void Play() { isPlaying = true; if (!mute && clip != null) played.Add(clip.name); }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { if (!mute && c != null) played.Add(c.name); }
-        public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
     }
 
     public struct LayerMask
@@ -220,7 +206,6 @@ namespace UnityEngine
         public int value;
         static List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Enemy", "Bullet", "Castle", "Shield" };
         public static int NameToLayer(string name) { return names.IndexOf(name); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { LayerMask m; m.value = v; return m; }
     }

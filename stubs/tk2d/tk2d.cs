@@ -5,7 +5,7 @@ using UnityEngine;
 public class tk2dBaseSprite : MonoBehaviour
 {
     public string spriteName = "";
-    public Color color = Color.white;
+    public Color color = new Color(1, 1, 1, 1);
     public Vector3 scale = Vector3.one;
 
     public void SetSprite(string name) { spriteName = name; }
@@ -21,7 +21,7 @@ public class tk2dClippedSprite : tk2dBaseSprite
 public class tk2dTextMesh : MonoBehaviour
 {
     public string text = "";
-    public Color color = Color.white;
+    public Color color = new Color(1, 1, 1, 1);
     public Vector3 scale = Vector3.one;
 
     // the printed screen reads the text as it is: there is no mesh to rebuild
