@@ -22,6 +22,15 @@ public class StartTests
         Assert.Contains("Stars: \"0 /3\"", map);
         Assert.Contains("Stages/stage1: [levelIce0]", map);
         Assert.DoesNotContain("stage2", map);
+
+        Game.Click("Sound");
+        Assert.Equal(0, GameManager.key_sound);
+        map = Game.Screen();
+        Assert.Contains("[soundnot]", map);
+        Assert.Contains("music MusicSelectMap (muted)", map);
+        Game.Click("Sound");
+        Assert.Contains("[soundopen]", Game.Screen());
+        Assert.DoesNotContain("(muted)", Game.Screen());
         Game.NoErrors();
     }
 }
