@@ -61,6 +61,7 @@ public class BattleTests
         DataController.ItemBags.Add(ItemController.Create(1, 9, 5, 1));
         DataController.GetListBagByIDHero(0).IDItem1 = 0;
         DataController.GetListBagByIDHero(0).IDItem2 = 1;
+        GameManager.levelTalent[3] = 2;
         Game.Open("LoadingGamePlay");
         EquipmentBase item = ReadDataController.ds.GetEquipmentBaseAtLevel(5);
         Assert.Equal(item.defense * 0.825f, GameManager.DefCastle, 3);
@@ -73,6 +74,7 @@ public class BattleTests
         TownGrade castle = ReadDataController.ds.GetTownGradeAtLevel(1);
         Assert.Equal((int)(castle.maxhp + GameManager.HPCastle), Game.Find<CastleController>().healthMaxHouse);
         Assert.Equal((int)(castle.attack + GameManager.AtkCastle), Game.Find<CrossbowController>().damageCrossbow);
+        Assert.Equal(0.9f, Game.Find<CrossbowController>().timeAttack, 3);
         Game.NoErrors();
     }
 
@@ -108,10 +110,12 @@ public class BattleTests
     public void WinningAStageShowsTheStarsAndRewardsUnlocksTheNextAndSaves()
     {
         Battle(0);
+        GameManager.levelTalent[12] = 1;
         Game.Click("Speed");
         Game.Wait(16f);
         string screen = Game.Screen();
         Assert.Contains("SystemWin(Clone)/Star3: [starwin]", screen);
+        Assert.Contains("SystemWin(Clone)/CoinBonus: \"(+" + GameManager.coinInStage * 10 / 100 + ")\"", screen);
         Assert.Contains("SystemWin(Clone)/Coin: \"" + GameManager.coinInStage + "\"", screen);
         Assert.Contains("SystemWin(Clone)/Diamond: \"" + (20 + GameManager.diamondInStage) + "\"", screen);
         Assert.Equal(1, GameManager.key_stage);
@@ -141,6 +145,18 @@ public class BattleTests
         Game.Wait(7f);
         Assert.NotEmpty(GameManager.AllEnemy);
         Game.NoErrors();
+    }
+
+    [Fact]
+    public void TheWrathTotemRaisesTheCrossbowsCritAndArmorPenetration()
+    {
+        Battle(7);
+        CrossbowController bow = Game.Find<CrossbowController>();
+        float crit = bow.critRate, armor = bow.armorPene;
+        while (GameManager.idTotem != 5) Game.Click("Change");
+        Game.Click("Attack");
+        Assert.Equal(crit + GameManager.InfoTotem[5][0], bow.critRate);
+        Assert.Equal(armor + GameManager.InfoTotem[5][0], bow.armorPene);
     }
 
     [Fact]

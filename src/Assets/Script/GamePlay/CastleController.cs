@@ -64,7 +64,7 @@ public class CastleController : MonoBehaviour {
             damageCross + damageCross * GameManager.InfoTalent[0][GameManager.levelTalent[0]] / 100;
         crossbow.GetComponentInChildren<CrossbowController>().critRate = InfoCastle.critrate 
             + GameManager.InfoTalent[1][GameManager.levelTalent[1]];
-        crossbow.GetComponentInChildren<CrossbowController>().timeAttack = 1- GameManager.InfoTalent[3][GameManager.levelTalent[3]]/100;
+        crossbow.GetComponentInChildren<CrossbowController>().timeAttack = 1- GameManager.InfoTalent[3][GameManager.levelTalent[3]]/100f;
         //ArmorPene
         crossbow.GetComponentInChildren<CrossbowController>().armorPene = GameManager.InfoTalent[2][GameManager.levelTalent[2]];
     }

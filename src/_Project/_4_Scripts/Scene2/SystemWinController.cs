@@ -94,7 +94,7 @@ public class SystemWinController : MonoBehaviour {
     }
     void SetTextCoinAndDiamond()
     {
-        if (GameManager.levelTalent[11] > 0 || GameManager.idTotem == 2)
+        if (GameManager.levelTalent[12] > 0 || GameManager.idTotem == 2)
         {
             textMeshCoinBonus.gameObject.SetActive(true);
             if (GameManager.idTotem == 2)

@@ -177,6 +177,14 @@ public class UIGamePlayController : MonoBehaviour
         {
             SetAttackTotem();
         }
+        else if (GameManager.idTotem == 4)
+        {
+            castle.SetArmorAgain();
+        }
+        else if (GameManager.idTotem == 5)
+        {
+            castle.SetCritAgain();
+        }
     }
 
     private void SetAttackSpeedTotem()
