@@ -121,10 +121,10 @@ public class HeroesBattleTests
         Game.Click("Skill3");
         Assert.Equal(2, GameManager.progressMission[3]);
         string screen = Game.Screen();
-        Assert.Contains("MP: [mpBar] RGBA(1, 0, 0, 1)", screen);
+        Assert.Matches("MP: \\[mpBar \\d+%\\] RGBA\\(1, 0, 0, 1\\)", screen);
         Assert.Contains("Card3/Skill3/Full: [cardFull]", screen);
         Game.Wait(0.3f);
-        Assert.Contains("MP: [mpBar]\n", Game.Screen());
+        Assert.Matches("MP: \\[mpBar \\d+%\\]\n", Game.Screen());
         Game.Wait(22f);
         Assert.Contains("Card0/Skill0/Full: [cardFull]", Game.Screen());
         Assert.True(Player.Click("Skill0", 1));
