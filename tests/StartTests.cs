@@ -16,7 +16,11 @@ public class StartTests
         Assert.True(GameObject.Find("LoginDialog").activeSelf);
 
         Game.Click("Start");
-        Game.Wait(3f);
+        Game.Wait(1.2f);
+        string loading = Game.Screen();
+        Assert.Contains("---- LoadingSelectMap ----", loading);
+        Assert.Matches("Loading/Bar: \\[loadingBar [1-9]\\d%\\]", loading);
+        Game.Wait(2f);
         string map = Game.Screen();
         Assert.Contains("---- SelectMap ----", map);
         Assert.Contains("Stars: \"0 /3\"", map);
