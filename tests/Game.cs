@@ -43,7 +43,7 @@ public static class Game
         if (initial == null)
         {
             initial = new Dictionary<FieldInfo, object>();
-            foreach (Type t in new Type[] { typeof(GameManager), typeof(DataController) })
+            foreach (Type t in new Type[] { typeof(GameManager), typeof(DataController), typeof(UIGamePlayController) })
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                     if (!f.IsLiteral && !f.IsInitOnly) initial[f] = Copy(f.GetValue(null));
         }
