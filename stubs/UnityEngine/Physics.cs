@@ -332,6 +332,8 @@ namespace UnityEngine
             fresh = true;
         }
 
+        internal static void Clear() { down = false; fresh = false; }
+
         internal static void BeginFrame()
         {
             if (fresh) { fresh = false; return; }
