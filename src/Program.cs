@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 // The start: registers the scenes, prefabs and servers, loads the saved game, opens the Menu and hands the typed
-// commands to the player loop.
+// commands to the player loop; when they end, the progress is saved as closing the app does.
 public static class Program
 {
     public static void Main(string[] args)
@@ -13,6 +13,7 @@ public static class Program
         Player.Frame();
         Player.Frame();
         Player.Run(Console.In);
+        SaveGameController.SaveAllGame();
     }
 
     public static void Setup()

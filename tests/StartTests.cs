@@ -56,6 +56,7 @@ public class SaveTests
         GameManager._saveDay = 100;
         GameManager.countGolbin = 1;
         GameManager.countResetDragon = 2;
+        GameManager.rate = 1;
         GameManager.levelHero[1] = 5;
         GameManager.levelStarHero[1] = 3;
         GameManager.levelTalent[2] = 1;
@@ -77,10 +78,10 @@ public class SaveTests
         Game.Open("SelectMap");
 
         Game.Restart();
-        Assert.Equal(new object[] { 10, 777, 55, 9, 3, 2, 4, 6, 100, 1, 2, 0 }, new object[] { GameManager.Tutorial,
+        Assert.Equal(new object[] { 10, 777, 55, 9, 3, 2, 4, 6, 100, 1, 2, 0, 1 }, new object[] { GameManager.Tutorial,
             GameManager.totalCoin, GameManager.totalDiamond, GameManager.totalStars, GameManager.key_stage,
             GameManager.key_stageDragon, GameManager.levelCastle, GameManager.countListItem, GameManager._saveDay,
-            GameManager.countGolbin, GameManager.countResetDragon, GameManager.key_sound });
+            GameManager.countGolbin, GameManager.countResetDragon, GameManager.key_sound, GameManager.rate });
         Assert.Equal(new object[] { 5, 3, 1, 2, 8, 1, 2, 40, 2, 1, 29, 1, 3 }, new object[] { GameManager.levelHero[1],
             GameManager.levelStarHero[1], GameManager.levelTalent[2], GameManager.levelTotem[4], GameManager.soulStone[6],
             GameManager.allHeroBattle[1], GameManager.receive[0], GameManager.progressMission[2], GameManager.BonusSignIn[0],
@@ -94,5 +95,17 @@ public class SaveTests
         Assert.Contains("Coin: \"777\"", map);
         Assert.Contains("[soundnot]", map);
         Assert.Contains("stage4", map);
+    }
+
+    [Fact]
+    public void QuitSavesWhatWasDoneOnTheMap()
+    {
+        Game.NewPlayer();
+        System.Console.SetIn(new System.IO.StringReader("click Start\nwait 3.5\nclick Sound\nquit\n"));
+        Program.Main(new string[0]);
+        Assert.Equal(0, GameManager.key_sound);
+
+        Game.Restart();
+        Assert.Equal(0, GameManager.key_sound);
     }
 }

@@ -20,6 +20,7 @@ public class SaveGameController
         PlayerPrefs.SetInt("_saveDay", GameManager._saveDay);
         PlayerPrefs.SetInt("countGolbin", GameManager.countGolbin);
         PlayerPrefs.SetInt("countDragon", GameManager.countResetDragon);
+        PlayerPrefs.SetInt("rate", GameManager.rate);
 
         PlayerPrefs.SetString("levelHero", IntArrayToString(GameManager.levelHero));
         PlayerPrefs.SetString("levelStarHero", IntArrayToString(GameManager.levelStarHero));
@@ -75,6 +76,7 @@ public class SaveGameController
         GameManager._saveDay = PlayerPrefs.GetInt("_saveDay");
         GameManager.countGolbin = PlayerPrefs.GetInt("countGolbin");
         GameManager.countResetDragon = PlayerPrefs.GetInt("countDragon");
+        GameManager.rate = PlayerPrefs.GetInt("rate");
 
         GameManager.levelHero = StringToIntArray(PlayerPrefs.GetString("levelHero"), GameManager.levelHero);
         GameManager.levelStarHero = StringToIntArray(PlayerPrefs.GetString("levelStarHero"), GameManager.levelStarHero);
