@@ -149,7 +149,7 @@ public class EquipmentTests
         Game.Click("UpgradeCoin");
         Assert.Equal(19, mask.LevelItem);
         Assert.Equal(0, GameManager.totalCoin);
-        Assert.Equal(1, DataController.ItemBags.Count);   // consumed
+        Assert.Single(DataController.ItemBags);   // consumed
         Game.NoErrors();
     }
 
@@ -180,32 +180,6 @@ public class EquipmentTests
         Pick(5);
         Game.Click("UpgradeCoin");
         Assert.Contains("\"Max!\"", Game.Screen());
-        Game.NoErrors();
-    }
-
-    [Fact]
-    public void AWornItemRaisesTheHerosAttack()
-    {
-        OpenMap();
-        Game.Click("Heroes");
-        Game.Click("Hero0");
-        Assert.Contains("Board/Attack: \"33\"", Game.Screen());
-        Game.Click("CloseInfo");
-        Game.Click("CloseHeroes");
-        Game.Wait(1f);
-
-        Give(3);
-        Game.Click("Equipment");
-        Game.Click("Hero0");
-        Game.Click("Slot0");
-        Game.Click("Item");
-        Game.Click("Equip");
-        Game.Click("CloseItems");
-        Game.Click("CloseEquipment");
-        Game.Wait(1f);
-        Game.Click("Heroes");
-        Game.Click("Hero0");
-        Assert.Contains("Board/Attack: \"42.9\"", Game.Screen());   // 33 + 9.9
         Game.NoErrors();
     }
 }

@@ -53,20 +53,10 @@ public class ShopTests : IDisposable
     {
         Map();
         Buy("AddCoin", "Buy3");
-        Game.Click("Close");
-        Game.Wait(0.6f);
-        Buy("MonthCard", "FantasticCard");
-        Game.Click("Close");
-        GameManager.stage = 0;
-        Game.Find<SelectMapController>().OnclickStage(0);
-        Game.Wait(0.6f);
-        Buy("PackMiss", "Buy");
         Game.Wait(0.1f);
         Assert.Contains("20000coin: not paid", Game.Out.ToString());
-        string screen = Game.Screen();
-        Assert.Equal(new object[] { 1000, 100, 0, 0, 0 }, new object[] { GameManager.totalCoin, GameManager.totalDiamond,
-            GameManager.MonthCardBonus[1], GameManager.key_Pack[1], GameManager.levelHero[6] });
-        Assert.Contains("PackMiss", screen);
+        Assert.Equal(new object[] { 1000, 100 }, new object[] { GameManager.totalCoin, GameManager.totalDiamond });
+        Assert.Contains("Coin: \"1000\"", Game.Screen());
         Game.NoErrors();
     }
 

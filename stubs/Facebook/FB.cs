@@ -10,8 +10,6 @@ namespace Facebook.Unity
 
     public interface IResult
     {
-        string Error { get; }
-        bool Cancelled { get; }
     }
 
     public interface ILoginResult : IResult
@@ -24,28 +22,22 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken;
 
         public string UserId;
-        public List<string> Permissions;
 
-        public AccessToken(string userId, List<string> permissions)
+        public AccessToken(string userId)
         {
             UserId = userId;
-            Permissions = permissions;
         }
     }
 
     public class LoginResult : ILoginResult
     {
-        string error;
         AccessToken token;
 
-        public LoginResult(AccessToken token, string error)
+        public LoginResult(AccessToken token)
         {
             this.token = token;
-            this.error = error;
         }
 
-        public string Error { get { return error; } }
-        public bool Cancelled { get { return false; } }
         public AccessToken AccessToken { get { return token; } }
     }
 
@@ -65,13 +57,13 @@ namespace Facebook.Unity
             if (refuse)
             {
                 AccessToken.CurrentAccessToken = null;
-                result = new LoginResult(null, "Login refused");
+                result = new LoginResult(null);
                 UnityEngine.Player.output.WriteLine("[facebook] login refused");
             }
             else
             {
-                AccessToken.CurrentAccessToken = new AccessToken(LocalUserId(), permissions);
-                result = new LoginResult(AccessToken.CurrentAccessToken, null);
+                AccessToken.CurrentAccessToken = new AccessToken(LocalUserId());
+                result = new LoginResult(AccessToken.CurrentAccessToken);
                 UnityEngine.Player.output.WriteLine("[facebook] logged in as " + AccessToken.CurrentAccessToken.UserId);
             }
             if (callback != null)

@@ -1,6 +1,6 @@
 // Stand-in for the Heyzap ads SDK (namespace Heyzap): rewarded videos and interstitials.
-// There is no ad network here: ads are always available and play to the end at once. Show() tells the display
-// listener "show", then for a rewarded video "incentivized_result_complete", then "hide", and prints "[ad] ...".
+// There is no ad network here: ads are always available and play to the end at once. A rewarded video's Show()
+// tells the display listener "show", "incentivized_result_complete", then "hide"; each Show() prints "[ad] ...".
 using System;
 
 namespace Heyzap
@@ -45,15 +45,6 @@ namespace Heyzap
 
     public static class HZInterstitialAd
     {
-        public delegate void AdDisplayListener(string adState, string adTag);
-
-        static AdDisplayListener listener;
-
-        public static void SetDisplayListener(AdDisplayListener displayListener)
-        {
-            listener = displayListener;
-        }
-
         public static bool IsAvailable()
         {
             return true;
@@ -66,17 +57,7 @@ namespace Heyzap
 
         public static void Show()
         {
-            Tell("show");
             UnityEngine.Player.output.WriteLine("[ad] interstitial shown");
-            Tell("hide");
-        }
-
-        static void Tell(string state)
-        {
-            if (listener != null)
-            {
-                listener(state, "default");
-            }
         }
     }
 }

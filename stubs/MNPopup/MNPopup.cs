@@ -8,8 +8,6 @@ public class MNPopup
     public string title;
     public string message;
     public List<string> actionNames = new List<string>();
-    public List<Action> actions = new List<Action>();
-    public Action dismissListener;
 
     public MNPopup(string title, string message)
     {
@@ -20,12 +18,11 @@ public class MNPopup
     public void AddAction(string name, Action action)
     {
         actionNames.Add(name);
-        actions.Add(action);
     }
 
+    // The popup is never dismissed here, so the listener is not kept.
     public void AddDismissListener(Action listener)
     {
-        dismissListener = listener;
     }
 
     public void Show()

@@ -9,8 +9,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         string id { get; }
-        string userName { get; }
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
@@ -20,8 +18,6 @@ namespace UnityEngine.SocialPlatforms
         bool signedIn;
 
         public string id { get { return userId; } }
-        public string userName { get { return userId; } }
-        public bool authenticated { get { return signedIn; } }
 
         public void Authenticate(Action<bool> callback)
         {

@@ -44,5 +44,4 @@ public class tk2dUIItem : MonoBehaviour
 public class tk2dUIScrollableArea : MonoBehaviour
 {
     public float ContentLength;
-    public float Value;
 }

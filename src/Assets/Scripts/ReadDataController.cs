@@ -4,10 +4,8 @@ using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>
-/// The game's data tables (Resources/Data/*.csv). Each table is read once, the first time it is asked for.
-/// The first row of a file names the fields of its row class; then one row per level (or per enemy for the waves).
-/// </summary>
+//--The game's data tables (Resources/Data/*.csv). Each table is read once, the first time it is asked for.
+//--The first row of a file names the fields of its row class; then one row per level (or per enemy for the waves).
 public class ReadDataController
 {
     public static ReadDataController ds = new ReadDataController();
@@ -28,7 +26,7 @@ public class ReadDataController
     {
         if (heroBasics == null)
             heroBasics = ReadTable<HeroBasics>("HeroBasics");
-        return AtLevel(heroBasics, level);
+        return heroBasics[level - 1];
     }
 
     // level 1..50
@@ -36,7 +34,7 @@ public class ReadDataController
     {
         if (skillBasics == null)
             skillBasics = ReadTable<SkillBasics>("SkillBasics");
-        return AtLevel(skillBasics, level);
+        return skillBasics[level - 1];
     }
 
     // level 1..20
@@ -44,7 +42,7 @@ public class ReadDataController
     {
         if (equipmentBase == null)
             equipmentBase = ReadTable<EquipmentBase>("EquipmentBase");
-        return AtLevel(equipmentBase, level);
+        return equipmentBase[level - 1];
     }
 
     // level 1..100: the price of each hero to reach that level
@@ -52,7 +50,7 @@ public class ReadDataController
     {
         if (buyHeroRank == null)
             buyHeroRank = ReadTable<BuyHeroRank>("BuyHeroRank");
-        return AtLevel(buyHeroRank, level);
+        return buyHeroRank[level - 1];
     }
 
     // level 1..100: the castle; gold is the price to reach that level
@@ -60,7 +58,7 @@ public class ReadDataController
     {
         if (townGrade == null)
             townGrade = ReadTable<TownGrade>("TownGrade");
-        return AtLevel(townGrade, level);
+        return townGrade[level - 1];
     }
 
     // level 1..120: the n-th reward of each mission
@@ -68,7 +66,7 @@ public class ReadDataController
     {
         if (rewardData == null)
             rewardData = ReadTable<RewardData>("RewardData");
-        return AtLevel(rewardData, level);
+        return rewardData[level - 1];
     }
 
     // level 1..50: the price of a skill upgrade from that level
@@ -76,7 +74,7 @@ public class ReadDataController
     {
         if (buySkillRank == null)
             buySkillRank = ReadTable<BuySkillRank>("BuySkillRank");
-        return AtLevel(buySkillRank, level);
+        return buySkillRank[level - 1];
     }
 
     // stage 1..120 (GameManager.stage + 1): the enemies of that stage in the order they come
@@ -115,22 +113,9 @@ public class ReadDataController
         return wave.ToArray();
     }
 
-    // a level past either end of a table gets its first or last row
-    static T AtLevel<T>(List<T> table, int level)
-    {
-        int index = level - 1;
-        if (index < 0)
-            index = 0;
-        if (index > table.Count - 1)
-            index = table.Count - 1;
-        return table[index];
-    }
-
     static List<T> ReadTable<T>(string name) where T : new()
     {
         TextAsset asset = Resources.Load<TextAsset>("Data/" + name);
-        if (asset == null)
-            throw new Exception("Data table not found: Data/" + name);
 
         string[] lines = asset.text.Split('\n');
         string[] header = lines[0].Trim().Split(',');
@@ -138,8 +123,6 @@ public class ReadDataController
         for (int c = 0; c < header.Length; c++)
         {
             fields[c] = typeof(T).GetField(header[c].Trim());
-            if (fields[c] == null)
-                throw new Exception("Data/" + name + ": " + typeof(T).Name + " has no field " + header[c]);
         }
 
         List<T> rows = new List<T>();
@@ -149,8 +132,6 @@ public class ReadDataController
             if (line.Length == 0)
                 continue;
             string[] cells = line.Split(',');
-            if (cells.Length != header.Length)
-                throw new Exception("Data/" + name + " line " + (i + 1) + ": " + cells.Length + " cells, header has " + header.Length);
             T row = new T();
             for (int c = 0; c < cells.Length; c++)
             {
@@ -254,7 +235,7 @@ public class BuySkillRank
     public int skillgold3;
 }
 
-/// <summary>One enemy of a stage's wave.</summary>
+//--One enemy of a stage's wave
 [Serializable]
 public class level1
 {
@@ -279,7 +260,7 @@ public class level1
     public int equiphud;
 }
 
-/// <summary>One enemy of the Goblin Mine.</summary>
+//--One enemy of the Goblin Mine
 [Serializable]
 public class level2
 {
@@ -301,7 +282,7 @@ public class level2
     public int energy;
 }
 
-/// <summary>One enemy of a Dragon Island stage.</summary>
+//--One enemy of a Dragon Island stage
 [Serializable]
 public class level3
 {
