@@ -163,11 +163,17 @@ public class BattleTests
     public void TheCastleFallsToStage120AndTheLoseScreenShowsWhatWasGathered()
     {
         Battle(119);
+        GameManager.levelTalent[15] = 5;
+        GameManager.diamondInStage = 40;   // no diamond drops on this stage
+        int diamonds = GameManager.totalDiamond;
         Game.Click("Attack");
         Game.Click("Speed");
         Game.Wait(17f);
         string screen = Game.Screen();
         Assert.Contains("SystemLose(Clone)/Coin: \"" + GameManager.coinInStage + "\"", screen);
+        int bonus = 40 * GameManager.InfoTalent[15][5] / 100;
+        Assert.Contains("SystemLose(Clone)/DiamondBonus: \"(+" + bonus + ")\"", screen);
+        Assert.Equal(diamonds + bonus, GameManager.totalDiamond);
         Assert.Contains("Replay", screen);
         Assert.Equal(0, Game.Find<CastleController>().checkStar());
         Assert.Equal(0, GameManager.key_star[119]);
@@ -313,8 +319,10 @@ public class BattleTests
         Assert.Equal(2, castle.checkStar());
         Assert.Contains("Star3: [starlose]", Game.Screen());
         GameManager.DodgeCastle = 100;
+        float bar = castle.clipHealthHouse.ClipRect.x;
         castle.get_hit(1000);
         Assert.Equal(2, castle.checkStar());
+        Assert.Equal(bar, castle.clipHealthHouse.ClipRect.x);   // a dodged hit leaves the bar
         GameManager.DodgeCastle = 0;
         castle.get_hit(240);
         Assert.Equal(2, castle.checkStar());

@@ -162,10 +162,15 @@ public class EquipmentTests
         ItemController blade = Wear(27, 1, 1);
         for (int i = 0; i < 5; i++) Give(34);
 
-        OpenUpgrade(2, 0);
+        OpenUpgrade(2, 3);
+        Game.Click("Dedication");
+        Game.Click("Ok");   // the same three again
         Game.Click("UpgradeCoin");
         Assert.Contains("\"Item less than 5\"", Game.Screen());
-        Pick(5);
+        Game.Click("Dedication");
+        Game.Click("Pick", 4);
+        Game.Click("Pick", 5);
+        Game.Click("Ok");
         Game.Click("UpgradeCoin");
         Assert.Contains("\"Not enough coins!\"", Game.Screen());
         Game.Click("UpgradeDiamond");

@@ -192,6 +192,17 @@ public class HeroesBattleTests
         List<string> alleria = Events(0);
         while (!alleria.Contains("attack2")) Game.Wait(0.1f);
         Assert.Contains("EffThunder(Clone): [EffThunder]", Game.Screen());
+
+        // Heaven's Halberd: attack2 strikes five times harder, the next attack as before
+        Team(new int[] { 0, -1, -1, -1 }, 5, 4);
+        Fight(4f);
+        int arrow = Shot("AlleriaBullet").damageBl;
+        alleria = Events(0);
+        while (!alleria.Contains("attack2")) Game.Wait(0.1f);
+        Assert.True(Shot("AlleriaAttack2").damageBl > 4 * arrow);
+        while (alleria.LastIndexOf("attack") < alleria.IndexOf("attack2")) Game.Wait(0.05f);
+        foreach (GameObject go in Player.Objects())
+            if (go.name == "AlleriaBullet(Clone)") Assert.Equal(arrow, go.GetComponent<BulletController>().damageBl);
         Game.NoErrors();
     }
 

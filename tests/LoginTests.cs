@@ -71,6 +71,26 @@ public class LoginTests
     }
 
     [Fact]
+    public void AFailedSyncClosesTheLoadingAndSaysSo()
+    {
+        OpenMenu();
+        WWW.hosts[GameServer.Host] = (url, form) => null;   // no answer
+        Game.Click("Google");
+        Game.Wait(0.5f);
+        Assert.Contains("[popup] Login Failed: Please check your connection and try again!", Game.Out.ToString());
+        Assert.DoesNotContain("Loading...", Game.Screen());
+
+        OpenMenu();
+        WWW.hosts[GameServer.Host] = (url, form) => form == null ? "0" : null;   // a new user that cannot be stored
+        Game.Click("Google");
+        Game.Wait(0.5f);
+        Assert.Contains("[popup] Login Failed: Please check your connection and try again!", Game.Out.ToString());
+        Assert.DoesNotContain("Loading...", Game.Screen());
+        Assert.Equal(0, PlayerPrefs.GetInt("login"));
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void GoogleSignsInAndOpensTheMap()
     {
         OpenMenu();

@@ -100,7 +100,7 @@ public static class UpgradePrefabs
     // A burst that plays once (1 s) and goes.
     static GameObject Effect(string name)
     {
-        GameObject go = Build.Sprite(name, null, name).gameObject;
+        GameObject go = Build.Obj(name, null);
         SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
         skeleton.AnimationName = "animation";
         go.AddComponent<CompleteSkeletonAnim>().skeleton = skeleton;

@@ -1,4 +1,4 @@
-// Stand-in for the game's save server, http://gameserver.example/DefenderHeroes/SaveDataUser.php, reached through WWW.
+// Stand-in for the game's save server, https://gameserver.example/DefenderHeroes/SaveDataUser.php, reached through WWW.
 // "?GetUserData&userID=X" answers the JSON stored for X, or "0" when there is none; a form with the field
 // CreateUserData stores its DataJson under its userID and answers "1". The data is kept in gameserver.json in the
 // PlayerPrefs folder (DH_DATA_DIR, default the working folder), so it survives restarts.

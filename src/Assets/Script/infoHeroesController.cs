@@ -359,6 +359,9 @@ public class InfoHeroesController : MonoBehaviour {
 			textMeshInfoNext [1].text ="+0";
 			textMeshInfoNext [2].text ="+" + Math.Round (critNext,4).ToString();
 			textMeshInfoNext [3].text = "+" + Math.Round (arpNext, 4).ToString();
+			for (int k = 0; k < textMeshInfoNext.Length; k++) {
+				textMeshInfoNext [k].gameObject.SetActive (true);
+			}
 		} else {
 			for (int k = 0; k < textMeshInfoNext.Length; k++) {
 				textMeshInfoNext [k].gameObject.SetActive (false);
@@ -443,7 +446,7 @@ public class InfoHeroesController : MonoBehaviour {
 		} else {
 			ShowNotifice (9);
 		}
-		if (GameManager.Tutorial == 5) {
+		if (GameManager.Tutorial == 5 && _tutorial != null) {
 			_tutorial.transform.position = btnEvovel.position;
 		}
 	}

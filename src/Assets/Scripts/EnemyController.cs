@@ -389,6 +389,9 @@ namespace Spine {
             for (int i = 0; i < showgoldnum; i++) {
                 GameObject _coin = Instantiate(coin, transform.position, Quaternion.identity);
                 _coin.GetComponent<AllDropController>().number = goldnum / showgoldnum;
+                if (i < goldnum % showgoldnum) {
+                    _coin.GetComponent<AllDropController>().number++;
+                }
                 _coin.transform.DOJump(new Vector3(transform.position.x + UnityEngine.Random.Range(-0.8f, 0.8f), transform.position.y + UnityEngine.Random.Range(-0.1f, 0.1f), 0f), UnityEngine.Random.Range(1.6f, 2.4f), 1, 0.5f).SetEase(Ease.Linear); ;
                 yield return new WaitForSeconds(0.01f);
             }

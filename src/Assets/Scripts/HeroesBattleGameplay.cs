@@ -271,6 +271,7 @@ public class HeroesBattleGameplay : MonoBehaviour
                 {
                     KillAllEnemy(0);
                 }
+                damageHero = curDmg;
             }
         }
         else

@@ -22,7 +22,7 @@ public class BagItemUpgradeController : MonoBehaviour {
                 InstanceItem(i);
             }
         }
-        int numberline = count / 4 + 1;
+        int numberline = (count + 3) / 4;
         Scroll.ContentLength = 1.2f * numberline;
     }
 

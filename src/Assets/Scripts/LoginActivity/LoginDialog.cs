@@ -106,13 +106,17 @@ public class LoginDialog : MonoBehaviour
         form.AddField("VersionData", version);
 
         //String URL link for connect database
-        string uploadUrl = "http://gameserver.example/DefenderHeroes/SaveDataUser.php";
+        string uploadUrl = "https://gameserver.example/DefenderHeroes/SaveDataUser.php";
 
         WWW w = new WWW(uploadUrl, form);
         yield return w;
         if (w.error != null)
         {
             PlayerPrefs.SetInt("login", 0);
+            _loadingDialog.SetActive(false);
+            MNPopup popupFailed = new MNPopup("Login Failed", "Please check your connection and try again!");
+            popupFailed.AddAction("Ok", () => { });
+            popupFailed.Show();
         }
         else
         {
@@ -123,13 +127,17 @@ public class LoginDialog : MonoBehaviour
     IEnumerator GetDataUser(string userID)
     {
         //string for connect server
-        string uploadUrl = "http://gameserver.example/DefenderHeroes/SaveDataUser.php?GetUserData&userID=" + userID;
+        string uploadUrl = "https://gameserver.example/DefenderHeroes/SaveDataUser.php?GetUserData&userID=" + userID;
 
         WWW w = new WWW(uploadUrl);
         yield return w;
         if (w.error != null)
         {
             Debug.Log("Loi lay diu lieu" + w.error);
+            _loadingDialog.SetActive(false);
+            MNPopup popupFailed = new MNPopup("Login Failed", "Please check your connection and try again!");
+            popupFailed.AddAction("Ok", () => { });
+            popupFailed.Show();
         }
         else if (w.text == "0")
         {

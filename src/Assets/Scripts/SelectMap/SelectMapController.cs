@@ -89,7 +89,7 @@ public class SelectMapController : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
         }
 
-        if (string.IsNullOrEmpty(www.error) || !(string.IsNullOrEmpty(www.text)))
+        if (string.IsNullOrEmpty(www.error) && !(string.IsNullOrEmpty(www.text)))
         {
             DateTime parsedTime;
             if (DateTime.TryParse(www.text, out parsedTime))
@@ -451,13 +451,12 @@ public class SelectMapController : MonoBehaviour
                 GameManager.stage = 120;
 
                 SceneManager.LoadScene("LoadingGamePlay");
+                GameManager.countGolbin++;
             }
             else
             {
                 ShowNotifice(12);
             }
-
-            GameManager.countGolbin++;
         }
         else
         {

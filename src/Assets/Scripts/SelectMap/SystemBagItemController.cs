@@ -72,7 +72,7 @@ public class SystemBagItemController : MonoBehaviour
             }
         }
 
-        int NumScroll = count / 4 + 1;
+        int NumScroll = (count + 3) / 4;
         Scroll.ContentLength = 1.2f * NumScroll;
     }
 

@@ -106,7 +106,7 @@ public class SystemBattleController : MonoBehaviour
 
         checkPicked();
         
-        if(GameManager.Tutorial == 0 || GameManager.Tutorial == 2){
+        if((GameManager.Tutorial == 0 || GameManager.Tutorial == 2) && _tutorial != null){
             _tutorial.GetComponent<TutorialController>().SetArrow(1);
             _tutorial.transform.position = new Vector3(pointBattle.position.x, pointBattle.position.y, -2);
         }

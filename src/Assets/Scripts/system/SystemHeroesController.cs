@@ -51,7 +51,7 @@ public class SystemHeroesController : MonoBehaviour
         board.transform.DOScale(new Vector3(0.1f, 0.1f, 0.1f), 0.5f).SetEase(Ease.InBack).OnComplete(Delete);
 
         if(_tutorial != null){
-            Destroy(gameObject);
+            Destroy(_tutorial);
         }
     }
 

@@ -37,7 +37,8 @@ public class SystemLoseController : MonoBehaviour {
                 GameObject itemShow = Instantiate(Resources.Load("SoulHeroDropShow")) as GameObject;
                 itemShow.GetComponent<SoulHeroDrop>().SetShow(i, GameManager.SoulDrop[i]);
                 itemShow.transform.parent = pointItem;
-                itemShow.transform.localPosition = new Vector3(-2.4f + (count + i) *0.8f, 0f,0);
+                itemShow.transform.localPosition = new Vector3(-2.4f + count *0.8f, 0f,0);
+                count++;
             }
         }
     }
@@ -82,6 +83,7 @@ public class SystemLoseController : MonoBehaviour {
             diamonBonus = diamond * GameManager.InfoTalent[15][GameManager.levelTalent[15]] / 100;
             textMeshDiamondBonus.text = "(+" + diamonBonus.ToString() + ")";
             textMeshDiamondBonus.Commit();
+            GameManager.totalDiamond += diamonBonus;
         }
 
         textMeshCoin.text = GameManager.coinInStage.ToString();

@@ -199,6 +199,8 @@ public class SystemUpgradeItemController : MonoBehaviour
     {
         DeleteChild();
         percentSuccess = 0;
+        countItem = 0;
+        System.Array.Clear(itemDedication, 0, itemDedication.Length);
         for (int i = 0; i < GameManager.idItemUpgrade.Count; i++)
         {
             itemDedication[i] = DataController.GetListItemBagByID(GameManager.idItemUpgrade[i]);
