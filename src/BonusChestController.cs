@@ -58,7 +58,7 @@ public class BonusChestController : MonoBehaviour
             }
             else
             {
-                StartCoroutine(InstanceItemBonusSLL());
+                StartCoroutine(InstanceItemBonusMany());
             }  
         }
     }
@@ -116,7 +116,7 @@ public class BonusChestController : MonoBehaviour
 
         _tutorial.GetComponent<TutorialController>()._target = gameObject;
     }
-    IEnumerator InstanceItemBonusSLL()
+    IEnumerator InstanceItemBonusMany()
     {
         for (int i = 0; i < 10; i++)
         {

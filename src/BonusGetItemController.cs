@@ -40,10 +40,10 @@ public class BonusGetItemController : MonoBehaviour
                 skeletonChest.state.SetAnimation(0, "attack2", true);
             }
 
-            StartCoroutine(InstanceItemBonusSLL());
+            StartCoroutine(InstanceItemBonusMany());
         }
     }
-    IEnumerator InstanceItemBonusSLL()
+    IEnumerator InstanceItemBonusMany()
     {
         for (int i = 0; i < 6; i++)
         {

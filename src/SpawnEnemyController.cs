@@ -211,25 +211,25 @@ public class SpawnEnemyController : MonoBehaviour {
     }
     void InstanceChild(int _type, int _line, int _id)
     {
-        GameObject obj1 = Instantiate(Resources.Load("Enemy/" + _type), new Vector3(7 , -1.8f + _line* 0.3f , 0), Quaternion.identity) as GameObject;
-        obj1.gameObject.GetComponent<Spine.EnemyController>().EnemyKilled += OnDeath;
+        GameObject enemy = Instantiate(Resources.Load("Enemy/" + _type), new Vector3(7 , -1.8f + _line* 0.3f , 0), Quaternion.identity) as GameObject;
+        enemy.gameObject.GetComponent<Spine.EnemyController>().EnemyKilled += OnDeath;
         if (crrStage < 120)
         {
             if (!GameManager.isDragon)
             {
-                obj1.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy(DataInstance[_id]);
+                enemy.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy(DataInstance[_id]);
 
             }
             else
             {
-                obj1.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy3(DataInstance3[_id]);
+                enemy.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy3(DataInstance3[_id]);
             }
         }
         else
         {
-            obj1.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy2(DataInstance2[_id]);
+            enemy.gameObject.GetComponent<Spine.EnemyController>().SetDataEnemy2(DataInstance2[_id]);
         }
-        GameManager.AllEnemy.Add(obj1);
+        GameManager.AllEnemy.Add(enemy);
 
         sumEnemyInstance--;
         SetTextInstance();
@@ -246,13 +246,13 @@ public class SpawnEnemyController : MonoBehaviour {
     }
     public void ShowSheep(GameObject enemy, float _maxHP, float curHpEnemy)
     {
-        GameObject obj1 = Instantiate(Resources.Load("Enemy/sheep"), enemy.transform.position, Quaternion.identity) as GameObject;
-        obj1.GetComponent<Spine.EnemyController>()._parent = enemy;
-        obj1.GetComponent<Spine.EnemyController>()._maxHP = _maxHP;
-        obj1.GetComponent<Spine.EnemyController>().curHpEnemy = curHpEnemy;
-        obj1.GetComponent<Spine.EnemyController>().SetClipHP();
-        obj1.gameObject.GetComponent<Spine.EnemyController>().EnemyKilled += OnDeath;
-        GameManager.AllEnemy.Add(obj1);
+        GameObject sheep = Instantiate(Resources.Load("Enemy/sheep"), enemy.transform.position, Quaternion.identity) as GameObject;
+        sheep.GetComponent<Spine.EnemyController>()._parent = enemy;
+        sheep.GetComponent<Spine.EnemyController>()._maxHP = _maxHP;
+        sheep.GetComponent<Spine.EnemyController>().curHpEnemy = curHpEnemy;
+        sheep.GetComponent<Spine.EnemyController>().SetClipHP();
+        sheep.gameObject.GetComponent<Spine.EnemyController>().EnemyKilled += OnDeath;
+        GameManager.AllEnemy.Add(sheep);
 
     }
 }

@@ -94,21 +94,21 @@ public class SystemLoseController : MonoBehaviour {
     void OnclickHome()
     {
         AudioController.Instance.SoundButtonAll();
-        StartCoroutine(LoadScene1());
+        StartCoroutine(LoadSceneHome());
     }
     void OnclickReplay()
     {
         AudioController.Instance.SoundButtonAll();
-        StartCoroutine(LoadScene0());
+        StartCoroutine(LoadSceneReplay());
     }
 
-    IEnumerator LoadScene0()
+    IEnumerator LoadSceneReplay()
     {
        
         yield return new WaitForSeconds(0.2f);
         UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingGamePlay");
     }
-    IEnumerator LoadScene1()
+    IEnumerator LoadSceneHome()
     {
         yield return new WaitForSeconds(0.2f);
         UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingSelectMap");

@@ -51,22 +51,22 @@ public class SystemPauseController : MonoBehaviour {
     {
         Time.timeScale = 1;
         AudioController.Instance.SoundButtonAll();
-        StartCoroutine(LoadScene0());
+        StartCoroutine(LoadSceneReplay());
     }
     void OnclickHome()
     {
         Time.timeScale = 1;
         AudioController.Instance.SoundButtonAll();
-        StartCoroutine(LoadScene1());
+        StartCoroutine(LoadSceneHome());
     }
 
-    IEnumerator LoadScene0()
+    IEnumerator LoadSceneReplay()
     {
 
         yield return new WaitForSeconds(0.2f);
         UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingGamePlay");
     }
-    IEnumerator LoadScene1()
+    IEnumerator LoadSceneHome()
     {
         yield return new WaitForSeconds(0.2f);
         UnityEngine.SceneManagement.SceneManager.LoadScene("LoadingSelectMap");

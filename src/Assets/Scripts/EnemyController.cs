@@ -66,9 +66,9 @@ namespace Spine {
             if (typeOfEnemy == 29) {// là cừu thì tồn tại 3s
                 Invoke("DestroySheep", 3.0f);
             }
-            StartCoroutine(ShieldAfterInstace());
+            StartCoroutine(ShieldAfterInstance());
         }
-        IEnumerator ShieldAfterInstace() {
+        IEnumerator ShieldAfterInstance() {
             isShield = true;
             yield return new WaitForSeconds(0.5f);
             isShield = false;

@@ -71,10 +71,10 @@ public class HeroesBattleGameplay : MonoBehaviour
         if (heroesBag.IDItem1 != -1)
         {
             item = DataController.GetListItemBagByID(heroesBag.IDItem1);
-            GameObject heroesInst = Instantiate(Resources.Load("ItemOnHead")) as GameObject;
-            heroesInst.transform.parent = transform;
-            heroesInst.transform.localPosition = new Vector3(0, 1.5f, 0);
-            heroesInst.GetComponent<tk2dSprite>().SetSprite(nameSpriteItem[item.TypeOfItem]);
+            GameObject itemOnHead = Instantiate(Resources.Load("ItemOnHead")) as GameObject;
+            itemOnHead.transform.parent = transform;
+            itemOnHead.transform.localPosition = new Vector3(0, 1.5f, 0);
+            itemOnHead.GetComponent<tk2dSprite>().SetSprite(nameSpriteItem[item.TypeOfItem]);
 
             if (item.TypeOfItem == 1 || item.TypeOfItem == 2)
             {
@@ -495,26 +495,26 @@ public class HeroesBattleGameplay : MonoBehaviour
             dir = new Vector3(5, 0, 0) - transform.position;
         }
         float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        GameObject Maxim = Instantiate(prefab, transform.position + posAdd, Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
-        Maxim.GetComponent<Rigidbody2D>().AddForce(dir.normalized * force);
+        GameObject bullet = Instantiate(prefab, transform.position + posAdd, Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
+        bullet.GetComponent<Rigidbody2D>().AddForce(dir.normalized * force);
         if (AtkorSkill == 0)
         {
-            Maxim.GetComponent<BulletController>().damageBl = (int)(damageHero + damageHero * InfoSkillBasic3.attack2);
+            bullet.GetComponent<BulletController>().damageBl = (int)(damageHero + damageHero * InfoSkillBasic3.attack2);
         }
         else if (AtkorSkill == 1)
         {
-            Maxim.GetComponent<BulletController>().damageBl = (int)(damageHero + damageHero * InfoSkillBasic1.attack);
+            bullet.GetComponent<BulletController>().damageBl = (int)(damageHero + damageHero * InfoSkillBasic1.attack);
         }
         else
         {
-            Maxim.GetComponent<BulletController>().damageBl = damageHero;
+            bullet.GetComponent<BulletController>().damageBl = damageHero;
         }
-        Maxim.GetComponent<BulletController>().maxCritRate = critRate;
-        Maxim.GetComponent<BulletController>().dmgReduce = damageReduce;
-        Maxim.GetComponent<BulletController>().isRepel = aRepel;
-        Maxim.GetComponent<BulletController>().isSock = aSock;
-        Maxim.GetComponent<BulletController>().percentArp = arp;
-        Maxim.GetComponent<BulletController>().UIGamePlay = _UIGamePlay;
+        bullet.GetComponent<BulletController>().maxCritRate = critRate;
+        bullet.GetComponent<BulletController>().dmgReduce = damageReduce;
+        bullet.GetComponent<BulletController>().isRepel = aRepel;
+        bullet.GetComponent<BulletController>().isSock = aSock;
+        bullet.GetComponent<BulletController>().percentArp = arp;
+        bullet.GetComponent<BulletController>().UIGamePlay = _UIGamePlay;
     }
     IEnumerator Showbullet2MissforTurn()
     {
@@ -615,13 +615,13 @@ public class HeroesBattleGameplay : MonoBehaviour
             {
                 Vector2 newDir = new Vector2(dir.x, dir.y + 0.6f - 0.6f * i);
                 float angle = Mathf.Atan2(newDir.y, newDir.x) * Mathf.Rad2Deg;
-                GameObject Maxim = Instantiate(bulletPrefab, transform.position + new Vector3(0.6f, 0.4f, 0f), Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
-                Maxim.GetComponent<Rigidbody2D>().AddForce(newDir * 80);
-                Maxim.GetComponent<BulletController>().type = 0;
-                Maxim.GetComponent<BulletController>().damageBl = (int)((damageHero + (damageHero * InfoSkillBasic1.attack)) / 2);
-                Maxim.GetComponent<BulletController>().maxCritRate = critRate;
-                Maxim.GetComponent<BulletController>().dmgReduce = damageReduce;
-                Maxim.GetComponent<BulletController>().percentArp = arp;                
+                GameObject bullet = Instantiate(bulletPrefab, transform.position + new Vector3(0.6f, 0.4f, 0f), Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
+                bullet.GetComponent<Rigidbody2D>().AddForce(newDir * 80);
+                bullet.GetComponent<BulletController>().type = 0;
+                bullet.GetComponent<BulletController>().damageBl = (int)((damageHero + (damageHero * InfoSkillBasic1.attack)) / 2);
+                bullet.GetComponent<BulletController>().maxCritRate = critRate;
+                bullet.GetComponent<BulletController>().dmgReduce = damageReduce;
+                bullet.GetComponent<BulletController>().percentArp = arp;                
             }
             yield return new WaitForSeconds(0.2f);
         }

@@ -7,17 +7,17 @@ public class SoulHeroDrop : MonoBehaviour
     public tk2dSprite spriteItem;
     public tk2dTextMesh textMeshNumber;
 
-    List<int> listTam = new List<int>();
+    List<int> listHeroUnlocked = new List<int>();
 
     void Start()
     {
         if (typeItemDrop == 0)
         {
-            listTam.Clear();
+            listHeroUnlocked.Clear();
             for (int i = 0; i < GameManager.levelHero.Length; i++)
             {
                 if (GameManager.levelHero[i] > 0)
-                    listTam.Add(i);
+                    listHeroUnlocked.Add(i);
             }
             SetData();
             textMeshNumber.text = "x1";
@@ -26,10 +26,10 @@ public class SoulHeroDrop : MonoBehaviour
 
     void SetData()
     {
-        int randomHero = Random.Range(0, listTam.Count);
-        GameManager.SoulDrop[listTam[randomHero]]++;
-        GameManager.soulStone[listTam[randomHero]]++;
-        spriteItem.SetSprite(GameManager.nameIconHr[listTam[randomHero]]);
+        int randomHero = Random.Range(0, listHeroUnlocked.Count);
+        GameManager.SoulDrop[listHeroUnlocked[randomHero]]++;
+        GameManager.soulStone[listHeroUnlocked[randomHero]]++;
+        spriteItem.SetSprite(GameManager.nameIconHr[listHeroUnlocked[randomHero]]);
     }
 
     public void SetShow(int type, int number)

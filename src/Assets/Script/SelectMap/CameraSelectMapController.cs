@@ -11,9 +11,9 @@ public class CameraSelectMapController : MonoBehaviour {
     }
 
     void Update() {
-        RaycastHit hitt;
-        Ray raay = Camera.main.ScreenPointToRay(Input.mousePosition);
-        if (((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved) || Input.GetMouseButton(0)) && !Physics.Raycast(raay, out hitt)) {
+        RaycastHit hit;
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        if (((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved) || Input.GetMouseButton(0)) && !Physics.Raycast(ray, out hit)) {
             Diference = (Camera.main.ScreenToWorldPoint(Input.mousePosition)) - Camera.main.transform.position;
 
             if (Move == false) {

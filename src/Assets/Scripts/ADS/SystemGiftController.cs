@@ -7,7 +7,7 @@ public class SystemGiftController : MonoBehaviour {
 
     public static int typeSoul;
 
-    List<int> listTam = new List<int>();
+    List<int> listHeroUnlocked = new List<int>();
 
     void Start() {
         randomGift();
@@ -18,15 +18,15 @@ public class SystemGiftController : MonoBehaviour {
         if (bonus < 5) {
             bonusSoul.SetActive(true);
             GameManager.BonusGift = 0;
-            listTam.Clear();
+            listHeroUnlocked.Clear();
             for (int i = 0; i < GameManager.levelHero.Length; i++) {
                 if (GameManager.levelHero[i] > 0) {
-                    listTam.Add(i);
+                    listHeroUnlocked.Add(i);
                 }
             }
-            int rd = Random.Range(0, listTam.Count);
-            typeSoul = listTam[rd];
-            bonusSoul.GetComponent<tk2dSprite>().SetSprite(GameManager.nameIconHr[listTam[rd]]);
+            int rd = Random.Range(0, listHeroUnlocked.Count);
+            typeSoul = listHeroUnlocked[rd];
+            bonusSoul.GetComponent<tk2dSprite>().SetSprite(GameManager.nameIconHr[listHeroUnlocked[rd]]);
         }
         else {
             GameManager.BonusGift = 1;

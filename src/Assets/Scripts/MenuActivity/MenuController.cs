@@ -10,11 +10,11 @@ public class MenuController : MonoBehaviour
     void Start()
     {
         SetMusicMenu();
-        SetDataInFisrtTime();
-        StartCoroutine(NhapNhay());
+        SetDataInFirstTime();
+        StartCoroutine(BlinkTapToStart());
     }
 
-    IEnumerator NhapNhay()
+    IEnumerator BlinkTapToStart()
     {
         taptostart.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 1);
         yield return new WaitForSeconds(.5f);
@@ -25,7 +25,7 @@ public class MenuController : MonoBehaviour
 
     void Continue()
     {
-        StartCoroutine(NhapNhay());
+        StartCoroutine(BlinkTapToStart());
     }
 
     void OnclickStart()
@@ -54,7 +54,7 @@ public class MenuController : MonoBehaviour
         SceneManager.LoadScene("LoadingSelectMap");
     }
 
-    private void SetDataInFisrtTime()
+    private void SetDataInFirstTime()
     {
         if (GameManager.countStart == 0)
         {

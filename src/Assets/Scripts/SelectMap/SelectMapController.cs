@@ -402,20 +402,20 @@ public class SelectMapController : MonoBehaviour
 
     public void LoadResource(int id)
     {
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + id)) as GameObject);
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + id)) as GameObject);
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
         if (id == 3)
         {
-            activeTaskListClone.GetComponent<SystemCastleController>()._SelectMapCon = gameObject;
+            screen.GetComponent<SystemCastleController>()._SelectMapCon = gameObject;
         }
         else if (id == 5)
         {
-            activeTaskListClone.GetComponent<SystemChestController>()._SelectMapCon = gameObject;
+            screen.GetComponent<SystemChestController>()._SelectMapCon = gameObject;
         }
         else if (id == 6)
         {
-            activeTaskListClone.GetComponent<SystemMissionController>()._SelectMapCon = gameObject;
+            screen.GetComponent<SystemMissionController>()._SelectMapCon = gameObject;
         }
 
         if (_tutorial != null)
@@ -429,10 +429,10 @@ public class SelectMapController : MonoBehaviour
         AudioController.Instance.SoundButtonAll();
         int _indexbutton = uiitem.gameObject.GetComponent<IndexController>().index;
 
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + "Shop")) as GameObject);
-        activeTaskListClone.GetComponent<SystemShopController>().typeShop = _indexbutton;
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "Shop")) as GameObject);
+        screen.GetComponent<SystemShopController>().typeShop = _indexbutton;
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
     }
 
     void OnclickDragonIsland()
@@ -473,18 +473,18 @@ public class SelectMapController : MonoBehaviour
 
     void OnclickTakeItem()
     {
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + "GetItem")) as GameObject);
-        activeTaskListClone.GetComponent<GetItemController>()._SelectMapCon = gameObject;
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "GetItem")) as GameObject);
+        screen.GetComponent<GetItemController>()._SelectMapCon = gameObject;
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
     }
 
     private void ShowNotifice(int _type)
     {
-        GameObject activeTaskListClone = Instantiate(Noti,
+        GameObject objNoti = Instantiate(Noti,
             new Vector3(pointMid.position.x, 0, -4),
             Quaternion.identity) as GameObject;
-        activeTaskListClone.GetComponent<NotificeController>().type = _type;
+        objNoti.GetComponent<NotificeController>().type = _type;
     }
 
     public void OnclickStage(int idStg)
@@ -501,16 +501,16 @@ public class SelectMapController : MonoBehaviour
 
     void LoadResourceSelectMap(string name)
     {
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + name)) as GameObject);
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + name)) as GameObject);
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
     }
 
     void LoadResourcePack(string name)
     {
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + name)) as GameObject);
-        activeTaskListClone.GetComponent<SystemPackController>()._SelectMapCon = gameObject;
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + name)) as GameObject);
+        screen.GetComponent<SystemPackController>()._SelectMapCon = gameObject;
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
     }
 }

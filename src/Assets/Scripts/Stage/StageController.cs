@@ -60,8 +60,8 @@ public class StageController : MonoBehaviour
         AudioController.Instance.SoundButtonAll();
         GameManager.stage = idStg;
 
-        GameObject activeTaskListClone = (Instantiate(Resources.Load("SelectMap/" + "systemBattle")) as GameObject);
-        activeTaskListClone.transform.parent = pointMid;
-        activeTaskListClone.transform.localPosition = Vector3.zero;
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "systemBattle")) as GameObject);
+        screen.transform.parent = pointMid;
+        screen.transform.localPosition = Vector3.zero;
     }
 }
