@@ -239,7 +239,7 @@ public class BonusChestController : MonoBehaviour
     }
     void ShowNotifice(int _type)
     {
-        GameObject noti = Instantiate(Noti, new Vector3(transform.position.x,0,-4), Quaternion.identity) as GameObject;
+        GameObject noti = Instantiate(Noti, new Vector3(transform.position.x,0,-4), Quaternion.identity);
         noti.GetComponent<NotificeController>().type = _type;
     }
 }

@@ -214,7 +214,7 @@ public class InfoHeroesController : MonoBehaviour {
 				clipStone.ClipRect = new Rect (0, 0, 1, 1);
 			} else {
 
-				clipStone.ClipRect = new Rect (-1 + ((float)GameManager.soulStone [idHr] / (float)priceStone), 0, 1, 1);
+				clipStone.ClipRect = new Rect (-1 + ((float)GameManager.soulStone [idHr] / priceStone), 0, 1, 1);
 			}
 		}
 		textMeshSoulStone.Commit ();
@@ -491,7 +491,7 @@ public class InfoHeroesController : MonoBehaviour {
 	}
 
 	void ShowNotifice(int _type){
-		GameObject notificeObj = (GameObject)Instantiate (Noti, new Vector3 (this.transform.position.x, 0, -4), Quaternion.identity);
+		GameObject notificeObj = Instantiate (Noti, new Vector3 (this.transform.position.x, 0, -4), Quaternion.identity);
 		notificeObj.GetComponent<NotificeController>().type = _type;
 	}
 } 

@@ -165,7 +165,7 @@ public class HeroesBattleGameplay : MonoBehaviour
     {
         if (!GameManager.isStop)
         {
-            hit = Physics2D.BoxCast((Vector2)pointAttack.position, new Vector2(0.1f, 5), 0f, Vector2.right, 8.5f, LayerMask1);
+            hit = Physics2D.BoxCast(pointAttack.position, new Vector2(0.1f, 5), 0f, Vector2.right, 8.5f, LayerMask1);
             current_time += Time.deltaTime;
             if (!isSkill)
             {
@@ -495,7 +495,7 @@ public class HeroesBattleGameplay : MonoBehaviour
             dir = new Vector3(5, 0, 0) - transform.position;
         }
         float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        GameObject bullet = Instantiate(prefab, transform.position + posAdd, Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
+        GameObject bullet = Instantiate(prefab, transform.position + posAdd, Quaternion.Euler(new Vector3(0, 0, angle)));
         bullet.GetComponent<Rigidbody2D>().AddForce(dir.normalized * force);
         if (AtkorSkill == 0)
         {
@@ -561,11 +561,11 @@ public class HeroesBattleGameplay : MonoBehaviour
         GameObject skill;
         if (hit.collider != null && !hit.collider.gameObject.GetComponentInParent<EnemyController>().isDeath)
         {
-            skill = Instantiate(skillPrefab, hit.collider.transform.position, Quaternion.identity) as GameObject;
+            skill = Instantiate(skillPrefab, hit.collider.transform.position, Quaternion.identity);
         }
         else
         {
-            skill = Instantiate(skillPrefab, new Vector3(5, 0), Quaternion.identity) as GameObject;
+            skill = Instantiate(skillPrefab, new Vector3(5, 0), Quaternion.identity);
         }
 
         skill.GetComponent<CompleteSkeletonAnim>().damage = dmg;
@@ -592,7 +592,7 @@ public class HeroesBattleGameplay : MonoBehaviour
             randomCrit();
             if (!GameManager.AllEnemy[i].GetComponent<EnemyController>().isDeath)
             {
-                GameObject skill = Instantiate(skillPrefab, GameManager.AllEnemy[i].transform.position, Quaternion.identity) as GameObject;
+                GameObject skill = Instantiate(skillPrefab, GameManager.AllEnemy[i].transform.position, Quaternion.identity);
                 GameManager.AllEnemy[i].GetComponent<EnemyController>().get_hit((int)(damageHero + (damageHero * InfoSkillBasic1.attack)), ishaveCrit, damageReduce, arp);
             }
         }
@@ -615,7 +615,7 @@ public class HeroesBattleGameplay : MonoBehaviour
             {
                 Vector2 newDir = new Vector2(dir.x, dir.y + 0.6f - 0.6f * i);
                 float angle = Mathf.Atan2(newDir.y, newDir.x) * Mathf.Rad2Deg;
-                GameObject bullet = Instantiate(bulletPrefab, transform.position + new Vector3(0.6f, 0.4f, 0f), Quaternion.Euler(new Vector3(0, 0, angle))) as GameObject;
+                GameObject bullet = Instantiate(bulletPrefab, transform.position + new Vector3(0.6f, 0.4f, 0f), Quaternion.Euler(new Vector3(0, 0, angle)));
                 bullet.GetComponent<Rigidbody2D>().AddForce(newDir * 80);
                 bullet.GetComponent<BulletController>().type = 0;
                 bullet.GetComponent<BulletController>().damageBl = (int)((damageHero + (damageHero * InfoSkillBasic1.attack)) / 2);

@@ -66,7 +66,7 @@ public class InfoEquipItemController : MonoBehaviour {
       }
   }
   void InstanceItemBag(int id){
-    GameObject item = Instantiate(Item) as GameObject;
+    GameObject item = Instantiate(Item);
     item.transform.parent = BG_Item[id].transform;
     item.transform.localPosition = Vector3.zero;
     item.transform.localScale = Vector3.one;

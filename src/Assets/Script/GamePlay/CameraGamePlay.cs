@@ -50,7 +50,7 @@ public class CameraGamePlay : MonoBehaviour {
         }
 		else //type of moving camera result
 		{
-			transform.position = new Vector3(Mathf.Clamp(Camera.main.transform.position.x / 5, (float)-1.2, (float)2.0), 0, -10f);
+			transform.position = new Vector3(Mathf.Clamp(Camera.main.transform.position.x / 5, -1.2f, 2.0f), 0, -10f);
 		}
        
 	}

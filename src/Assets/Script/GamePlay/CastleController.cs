@@ -72,7 +72,7 @@ public class CastleController : MonoBehaviour {
             float dodgeRandom = UnityEngine.Random.Range(0f, 100f);
         if (dodgeRandom >= GameManager.DodgeCastle) {
             currentHealthHouse -= damage;
-            clipHealthHouse.ClipRect = new Rect(clipHealthHouse.ClipRect.x - (float)damage / healthMaxHouse, 0, 1, 1);
+            clipHealthHouse.ClipRect = new Rect(clipHealthHouse.ClipRect.x - damage / healthMaxHouse, 0, 1, 1);
         }
         SetStar();
         if (currentHealthHouse <= 0 && !isExplode)

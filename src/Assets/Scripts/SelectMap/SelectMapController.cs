@@ -483,7 +483,7 @@ public class SelectMapController : MonoBehaviour
     {
         GameObject objNoti = Instantiate(Noti,
             new Vector3(pointMid.position.x, 0, -4),
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
         objNoti.GetComponent<NotificeController>().type = _type;
     }
 

@@ -81,7 +81,7 @@ public class SystemBagItemController : MonoBehaviour
         int Colum = count % 4;
         int Row = count / 4;
         item = DataController.GetListItemBagByID(DataController.ItemBags[idB].ItemID);
-        GameObject _WeaponClone = Instantiate(ItemBag) as GameObject;
+        GameObject _WeaponClone = Instantiate(ItemBag);
         _WeaponClone.transform.parent = BG_Item;
         _WeaponClone.transform.localPosition = new Vector3(0.6f + 1.2f * Colum, -0.6f - 1.2f * Row, 0);
         _WeaponClone.transform.localScale = Vector3.one;

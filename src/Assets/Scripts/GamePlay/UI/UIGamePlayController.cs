@@ -149,7 +149,7 @@ public class UIGamePlayController : MonoBehaviour
     private void SetClipMP()
     {
         if (countMP < maxMP)
-            clipMP.ClipRect = new Rect((-1f + ((float)countMP / (float)maxMP)), 0, 1, 1);
+            clipMP.ClipRect = new Rect((-1f + ((float)countMP / maxMP)), 0, 1, 1);
         else
         {
             countMP = maxMP;

@@ -220,7 +220,7 @@ public class SystemUpgradeItemController : MonoBehaviour
             {
                 percentSuccess += pointbaseUpgrade[0] + (itemDedication[i].LevelItem - 1) * pointlevelUpgrade[0];
             }
-            GameObject _itemupgrade = (GameObject)Instantiate(ItemPrefab);
+            GameObject _itemupgrade = Instantiate(ItemPrefab);
             _itemupgrade.transform.parent = BG_ItemDedication[i].transform;
             _itemupgrade.transform.localPosition = Vector3.zero;
             _itemupgrade.GetComponent<InfoItemController>().SetData(itemDedication[i]);
