@@ -149,7 +149,7 @@ public class SystemWinController : MonoBehaviour {
     {
         GameManager.totalCoin += GameManager.coinInStage;
         int sumCoin = GameManager.coinInStage * 2;
-        textMeshCoin.text = (sumCoin).ToString();
+        textMeshCoin.text = sumCoin.ToString();
         DOTween.To(() => Size, x => Size = x, sumCoin, 3f).SetEase(Ease.Linear);
     }
     int _size;

@@ -147,20 +147,16 @@ public class CrossbowController : MonoBehaviour {
                 direction = hit.collider.transform.position - this.transform.position;
                 LoadBullet(direction);
                 if (numberArrow > 1) {
-                    Vector2 direction_2 = direction + new Vector2(0, 0.3f);
-                    LoadBullet(direction_2);
+                    LoadBullet(direction + new Vector2(0, 0.3f));
                 }
                 if (numberArrow > 2) {
-                    Vector2 direction_3 = direction - new Vector2(0, 0.3f);
-                    LoadBullet(direction_3);
+                    LoadBullet(direction - new Vector2(0, 0.3f));
                 }
                 if (numberArrow > 3) {
-                    Vector2 direction_4 = direction - new Vector2(0, 0.65f);
-                    LoadBullet(direction_4);
+                    LoadBullet(direction - new Vector2(0, 0.65f));
                 }
                 if (numberArrow > 4) {
-                    Vector2 direction_5 = direction + new Vector2(0, 0.65f);
-                    LoadBullet(direction_5);
+                    LoadBullet(direction + new Vector2(0, 0.65f));
                 }
             }
         }
@@ -168,20 +164,16 @@ public class CrossbowController : MonoBehaviour {
             direction = posLook - this.transform.position;
             LoadBullet(direction);
             if (numberArrow > 1) {
-                Vector2 direction_2 = direction + new Vector2(0, 0.3f);
-                LoadBullet(direction_2);
+                LoadBullet(direction + new Vector2(0, 0.3f));
             }
             if (numberArrow > 2) {
-                Vector2 direction_3 = direction - new Vector2(0, 0.3f);
-                LoadBullet(direction_3);
+                LoadBullet(direction - new Vector2(0, 0.3f));
             }
             if (numberArrow > 3) {
-                Vector2 direction_4 = direction - new Vector2(0, 0.65f);
-                LoadBullet(direction_4);
+                LoadBullet(direction - new Vector2(0, 0.65f));
             }
             if (numberArrow > 4) {
-                Vector2 direction_5 = direction + new Vector2(0, 0.65f);
-                LoadBullet(direction_5);
+                LoadBullet(direction + new Vector2(0, 0.65f));
             }
         }
     }

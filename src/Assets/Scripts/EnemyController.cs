@@ -282,7 +282,7 @@ namespace Spine {
             Invoke("changeColor", 1.0f);
         }
         void CheckProgressMission() {
-            if ((EnemyKilled != null)) {
+            if (EnemyKilled != null) {
                 EnemyKilled(this, EventArgs.Empty);
             }
         }
@@ -340,7 +340,7 @@ namespace Spine {
         void LoadResource(string folder, Vector3 pos, float force) {
             GameObject bullet = Instantiate(Resources.Load("GamePlay/" + folder), transform.position - pos, Quaternion.identity) as UnityEngine.GameObject;
             bullet.GetComponent<Rigidbody2D>().AddForce(-Vector2.right * force);
-            bullet.GetComponent<BulletController>().damageBl = damageEnemy; ;
+            bullet.GetComponent<BulletController>().damageBl = damageEnemy;
         }
         void MPDrop() {
             GameObject energyT = Instantiate(energy, transform.position + new Vector3(0, 0.5f, 0), Quaternion.identity);
@@ -392,7 +392,7 @@ namespace Spine {
                 if (i < goldnum % showgoldnum) {
                     _coin.GetComponent<AllDropController>().number++;
                 }
-                _coin.transform.DOJump(new Vector3(transform.position.x + UnityEngine.Random.Range(-0.8f, 0.8f), transform.position.y + UnityEngine.Random.Range(-0.1f, 0.1f), 0f), UnityEngine.Random.Range(1.6f, 2.4f), 1, 0.5f).SetEase(Ease.Linear); ;
+                _coin.transform.DOJump(new Vector3(transform.position.x + UnityEngine.Random.Range(-0.8f, 0.8f), transform.position.y + UnityEngine.Random.Range(-0.1f, 0.1f), 0f), UnityEngine.Random.Range(1.6f, 2.4f), 1, 0.5f).SetEase(Ease.Linear);
                 yield return new WaitForSeconds(0.01f);
             }
         }

@@ -31,7 +31,7 @@ public class HeroesInfoController : MonoBehaviour {
             }
         }
         else {
-            textMeshLevel.text = 1.ToString();
+            textMeshLevel.text = "1";
 
             for (int i = 0; i < 3; i++) {
                 spriteSkills[i].gameObject.SetActive(false);

@@ -44,7 +44,7 @@ public class HeroesItemController : MonoBehaviour {
 
         }
         else {
-            textMeshLevel.text = 1.ToString();
+            textMeshLevel.text = "1";
         }
         textMeshLevel.Commit();
         textMeshNameHero.text = GameManager.nameHr[idHr];

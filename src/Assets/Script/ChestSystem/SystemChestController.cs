@@ -50,8 +50,7 @@ public class SystemChestController : MonoBehaviour {
         Destroy(gameObject);
     }
     void OnclickOpen(tk2dUIItem uiitem) {
-        int a = uiitem.gameObject.GetComponent<IndexController>().index;
-        checkChest(a);
+        checkChest(uiitem.gameObject.GetComponent<IndexController>().index);
     }
 
     public void checkChest(int idC) {

@@ -429,7 +429,7 @@ public class SelectMapController : MonoBehaviour
         AudioController.Instance.SoundButtonAll();
         int _indexbutton = uiitem.gameObject.GetComponent<IndexController>().index;
 
-        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "Shop")) as GameObject);
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/Shop")) as GameObject);
         screen.GetComponent<SystemShopController>().typeShop = _indexbutton;
         screen.transform.parent = pointMid;
         screen.transform.localPosition = Vector3.zero;
@@ -473,7 +473,7 @@ public class SelectMapController : MonoBehaviour
 
     void OnclickTakeItem()
     {
-        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "GetItem")) as GameObject);
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/GetItem")) as GameObject);
         screen.GetComponent<GetItemController>()._SelectMapCon = gameObject;
         screen.transform.parent = pointMid;
         screen.transform.localPosition = Vector3.zero;

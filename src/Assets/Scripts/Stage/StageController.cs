@@ -60,7 +60,7 @@ public class StageController : MonoBehaviour
         AudioController.Instance.SoundButtonAll();
         GameManager.stage = idStg;
 
-        GameObject screen = (Instantiate(Resources.Load("SelectMap/" + "systemBattle")) as GameObject);
+        GameObject screen = (Instantiate(Resources.Load("SelectMap/systemBattle")) as GameObject);
         screen.transform.parent = pointMid;
         screen.transform.localPosition = Vector3.zero;
     }

@@ -253,8 +253,7 @@ public class UIGamePlayController : MonoBehaviour
 
     private void OnclickSkillHeroes(tk2dUIItem uiitem)
     {
-        int a = uiitem.gameObject.GetComponent<IndexController>().index;
-        checkUseSkill(a);
+        checkUseSkill(uiitem.gameObject.GetComponent<IndexController>().index);
     }
 
     public void checkUseSkill(int id)
