@@ -23,7 +23,7 @@ public static class BattlePrefabs
             int type = i;
             Resources.Register("Enemy/" + i, () => Enemy(type));
         }
-        Resources.Register("Enemy/sheep", () => Enemy(29));
+        Resources.Register("Enemy/sheep", () => Enemy((int)EnemyType.Sheep));
         Resources.Register("isBoss", () => Build.Sprite("isBoss", null, "isBoss").gameObject);
         Resources.Register("Effect/EffSock", () => Build.Sprite("EffSock", null, "effSock").gameObject);
         Resources.Register("ItemDrop", () => Item(0));

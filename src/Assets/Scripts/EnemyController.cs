@@ -63,7 +63,7 @@ namespace Spine {
             _UIGamePlay = GameObject.FindGameObjectWithTag("UIGamePlay");
             LayerMask1 = ~((1 << LayerMask.NameToLayer("Enemy")) | (1 << LayerMask.NameToLayer("Bullet"))
                 | (1 << LayerMask.NameToLayer("Shield")));
-            if (typeOfEnemy == 29) {// là cừu thì tồn tại 3s
+            if (typeOfEnemy == (int)EnemyType.Sheep) {// là cừu thì tồn tại 3s
                 Invoke("DestroySheep", 3.0f);
             }
             StartCoroutine(ShieldAfterInstance());
@@ -82,7 +82,7 @@ namespace Spine {
             current_time += Time.deltaTime;
             if (!isDeath) {
                 if (!GameManager.isStop) {
-                    if (typeOfEnemy != 29) {
+                    if (typeOfEnemy != (int)EnemyType.Sheep) {
                         AllAnimEnemy();
                     }
                     else {
@@ -255,7 +255,7 @@ namespace Spine {
                 if (!GameManager.isDragon && GameManager.stage < 120) {
                     checkSoulHeroDrop();
                 }
-                if (typeOfEnemy == 29) {
+                if (typeOfEnemy == (int)EnemyType.Sheep) {
                     CancelInvoke("DestroySheep");
                     GameManager.AllEnemy.Remove(_parent);
                     Destroy(_parent);
